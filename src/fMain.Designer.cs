@@ -3,11 +3,6 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 using Microsoft.VisualBasic.CompilerServices;
-using DataReports.Reports;
-using LorsaRix.DataReports;
-using LorsaRix.DataReports.ReportEngine;
-using LorsaRix.DataReportsViewer;
-using LorsaRix.ReportDesigner;
 
 namespace BaseCode6
 {
@@ -361,10 +356,8 @@ namespace BaseCode6
 
         }
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         private System.Windows.Forms.Label _lblDB;
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         internal virtual System.Windows.Forms.Label lblDB
         {
             get => _lblDB;
@@ -386,10 +379,8 @@ namespace BaseCode6
             }
         }
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         private System.Windows.Forms.Label _pnlMove;
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         internal virtual System.Windows.Forms.Label pnlMove
         {
             get => _pnlMove;
@@ -417,10 +408,8 @@ namespace BaseCode6
             }
         }
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         private System.Windows.Forms.Label _btnClose;
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         internal virtual System.Windows.Forms.Label btnClose
         {
             get => _btnClose;
@@ -442,10 +431,8 @@ namespace BaseCode6
             }
         }
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         private System.Windows.Forms.Label _btnCRM;
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         internal virtual System.Windows.Forms.Label btnCRM
         {
             get => _btnCRM;
@@ -467,10 +454,8 @@ namespace BaseCode6
             }
         }
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         private System.Windows.Forms.Label _btnProjects;
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         internal virtual System.Windows.Forms.Label btnProjects
         {
             get => _btnProjects;
@@ -492,10 +477,8 @@ namespace BaseCode6
             }
         }
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         private System.Windows.Forms.Label _btnSystem;
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         internal virtual System.Windows.Forms.Label btnSystem
         {
             get => _btnSystem;
@@ -517,10 +500,8 @@ namespace BaseCode6
             }
         }
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         private System.Windows.Forms.Label _btnTools;
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         internal virtual System.Windows.Forms.Label btnTools
         {
             get => _btnTools;
@@ -542,10 +523,8 @@ namespace BaseCode6
             }
         }
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         private System.Windows.Forms.Label _btnDBUtils;
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         internal virtual System.Windows.Forms.Label btnDBUtils
         {
             get => _btnDBUtils;
@@ -567,10 +546,8 @@ namespace BaseCode6
             }
         }
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         private System.Windows.Forms.Label _btnSupport;
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         internal virtual System.Windows.Forms.Label btnSupport
         {
             get => _btnSupport;
@@ -592,10 +569,8 @@ namespace BaseCode6
             }
         }
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         private System.Windows.Forms.Label _lblLogin;
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         internal virtual System.Windows.Forms.Label lblLogin
         {
             get => _lblLogin;
@@ -623,10 +598,8 @@ namespace BaseCode6
             }
         }
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         private System.Windows.Forms.PictureBox _imgFloatOn;
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         internal virtual System.Windows.Forms.PictureBox imgFloatOn
         {
             get => _imgFloatOn;
@@ -648,10 +621,8 @@ namespace BaseCode6
             }
         }
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         private System.Windows.Forms.PictureBox _imgFloatOff;
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         internal virtual System.Windows.Forms.PictureBox imgFloatOff
         {
             get => _imgFloatOff;
@@ -673,10 +644,8 @@ namespace BaseCode6
             }
         }
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         private System.Windows.Forms.Label _lblTrial;
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         internal virtual System.Windows.Forms.Label lblTrial
         {
             get => _lblTrial;
@@ -685,10 +654,8 @@ namespace BaseCode6
             set => _lblTrial = value;
         }
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         private System.Windows.Forms.Label _btnMinimize;
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         internal virtual System.Windows.Forms.Label btnMinimize
         {
             get => _btnMinimize;
@@ -710,10 +677,8 @@ namespace BaseCode6
             }
         }
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         private System.Windows.Forms.Label _btnFeatures;
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         internal virtual System.Windows.Forms.Label btnFeatures
         {
             get => _btnFeatures;
@@ -735,10 +700,8 @@ namespace BaseCode6
             }
         }
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         private System.Windows.Forms.Label _lblWebsite;
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         internal virtual System.Windows.Forms.Label lblWebsite
         {
             get => _lblWebsite;
@@ -760,10 +723,8 @@ namespace BaseCode6
             }
         }
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         private System.Windows.Forms.PictureBox _picImg;
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         internal virtual System.Windows.Forms.PictureBox picImg
         {
             get => _picImg;
@@ -772,10 +733,8 @@ namespace BaseCode6
             set => _picImg = value;
         }
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         private System.Windows.Forms.Label _lblVersion;
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         internal virtual System.Windows.Forms.Label lblVersion
         {
             get => _lblVersion;
@@ -784,10 +743,8 @@ namespace BaseCode6
             set => _lblVersion = value;
         }
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         private System.Windows.Forms.PictureBox _PictureBox1;
 
-        [global::Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
         internal virtual System.Windows.Forms.PictureBox PictureBox1
         {
             get => _PictureBox1;

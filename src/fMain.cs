@@ -2,9 +2,6 @@ using System;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using LorsaRix.DataReports;
-using LorsaRix.DataReportsViewer;
-using LorsaRix.ReportDesigner;
 
 namespace BaseCode6
 {
@@ -141,9 +138,9 @@ namespace BaseCode6
             // no folder, just return
             if (path.Length <= 0) return;
 
-            if (!path.EndsWith("\\"))
+            if (!path.EndsWith(Path.DirectorySeparatorChar.ToString()))
             {
-                path += "\\";
+                path += Path.DirectorySeparatorChar;
             }
 
             if (Directory.Exists(path))

@@ -3,7 +3,6 @@ using System.Data.SQLite;
 using System.Drawing;
 using System.Windows.Forms;
 using Microsoft.VisualBasic.CompilerServices;
-using LorsaRix.Common_Gui;
 using System.Runtime.CompilerServices;
 using Application = System.Windows.Forms.Application;
 

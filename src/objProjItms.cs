@@ -3,8 +3,6 @@ using System.Data;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
-using LorsaRix;
-using LorsaRix.Reports;
 
 namespace BaseCode6
 {
