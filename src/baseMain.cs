@@ -34,6 +34,10 @@ namespace BaseCode6
             FormClosing += baseMain_FormClosing;
 
             mnuTools.Items.Add("Measurement Converter...", null, (s, e) => new dlgConverter().ShowConverter());
+            foreach (string tableName in gApp.TABLES_WKSHEET.Split('|'))
+            {
+                mnuDBUtils.Items.Add(tableName.Replace("_", " "), null, (s, e) => OpenWorksheet(tableName));
+            }
             mnuSystem.Items.Add("Open Database...", null, (s, e) => { OpenDBFromList(); OpenPage(); });
             mnuSupport.Items.Add("Visit Website", null, (s, e) => gUtils.OpenWebSite(gApp.AppWebAddress));
             mnuSupport.Items.Add("E-mail Support", null, (s, e) => gUtils.OpenWebSite("mailto:" + gApp.AppEmailAddress));
@@ -129,9 +133,34 @@ namespace BaseCode6
             }
         }
 
+        /// <summary>
+        /// Opens the table page, or brings it to the front when it is open.
+        /// </summary>
         internal void OpenTablePage(string tableName)
         {
-            gLogs.WriteErrorLog("OpenTablePage is not there yet.", tableName);
+            try
+            {
+                foreach (Form frm in Application.OpenForms)
+                {
+                    if (frm is dlgTablePage && ((dlgTablePage)frm)._tableObject._tableName == tableName)
+                    {
+                        frm.BringToFront();
+                        return;
+                    }
+                }
+                objTbl tableObject = gBase.OpenTableObject(tableName);
+                if (tableObject != null) new dlgTablePage(tableObject).Show();
+            }
+            catch (Exception ex)
+            {
+                gLogs.WriteErrorLog("OpenTablePage Failed:\r\n" + ex.Message, ex.ToString(), true);
+            }
+        }
+
+        private void OpenWorksheet(string tableName)
+        {
+            objTbl tableObject = gBase.OpenTableObject(tableName);
+            if (tableObject != null) new dlgWorksheet(tableObject).Show();
         }
 
         internal void FormMouseDown(object sender, MouseEventArgs e)

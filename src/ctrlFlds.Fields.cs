@@ -1,14 +1,18 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Data;
 using System.Drawing;
+using System.Globalization;
+using System.IO;
 using System.Windows.Forms;
 
 namespace BaseCode6
 {
     /// <summary>
     /// The form builder's own controls and state, and the members that InitializeFieldControl,
-    /// AddTextBox and AddRichTextBox call.
+    /// AddTextBox and AddRichTextBox call. Field events reach the table object (_tableObject) as
+    /// RunToolsOption calls.
     /// </summary>
     partial class ctrlFlds
     {
@@ -30,17 +34,17 @@ namespace BaseCode6
             remove { _RequestLinkListButtonClickEvent -= value; }
         }
 
-        internal Panel Panel1 = new Panel();
-        internal Panel pnlHidden = new Panel();
-        internal Button btnBrowse = new Button();
-        internal Button btnCustomSm = new Button();
-        internal Button btnCustomFront = new Button();
-        internal Button btnColor = new Button();
-        internal Button btnPwd = new Button();
-        internal Button btnAll = new Button();
-        internal Button btnAttPreview = new Button();
-        internal Button btnOpts = new Button();
-        internal ContextMenuStrip mnuOpts = new ContextMenuStrip();
+        internal Panel Panel1;
+        internal Panel pnlHidden;
+        internal Button btnBrowse;
+        internal Button btnCustomSm;
+        internal Button btnCustomFront;
+        internal Button btnColor;
+        internal Button btnPwd;
+        internal Button btnAll;
+        internal Button btnAttPreview;
+        internal Button btnOpts;
+        internal ContextMenuStrip mnuOpts;
 
         internal int _defaultHt = 22;
         internal int _defaultGap = 6;
@@ -62,23 +66,561 @@ namespace BaseCode6
         internal ContextMenu _blankContextMenu = new ContextMenu();
         internal Button _btnPreview = null;
         internal string _coloredFields = "";
-        internal string _firstVisibleField = "";
         internal bool _isLoaded = false;
         internal bool _isPageModeNone = false;
 
-        private void ButtonBrowse(object sender, EventArgs e)
+        /// <summary>
+        /// The table object that the field events are reported to.
+        /// </summary>
+        internal objTbl _tableObject = null;
+
+        // Set while a row is loaded into the controls, so that loading reports no field changes.
+        private bool _isLoadingRow = false;
+
+        internal string _firstVisibleField
         {
-            gLogs.WriteErrorLog("ButtonBrowse is not there yet.", "");
+            get { return _visFlds != null && _visFlds.Count > 0 ? _visFlds[0] : ""; }
+        }
+
+        public ctrlFlds()
+        {
+            InitializeComponent();
+        }
+
+        private void InitializeComponent()
+        {
+            Panel1 = new Panel { Name = "Panel1", Dock = DockStyle.Fill, AutoScroll = true };
+            pnlHidden = new Panel { Name = "pnlHidden", Visible = false };
+            mnuOpts = new ContextMenuStrip();
+
+            // Templates: the field buttons copy their size and picture (blank placeholders).
+            btnBrowse = NewTemplateButton("btnBrowse");
+            btnCustomSm = NewTemplateButton("btnCustomSm");
+            btnCustomFront = NewTemplateButton("btnCustomFront");
+            btnColor = NewTemplateButton("btnColor");
+            btnPwd = NewTemplateButton("btnPwd");
+            btnAll = NewTemplateButton("btnAll");
+            btnAttPreview = NewTemplateButton("btnAttPreview");
+            btnAttPreview.Size = new Size(96, 22);
+            btnOpts = NewTemplateButton("btnOpts");
+            btnOpts.Text = "Options";
+            btnOpts.Size = new Size(80, 24);
+            btnOpts.Visible = false;
+            btnOpts.Click += (s, e) => mnuOpts.Show(btnOpts, 0, btnOpts.Height);
+
+            Panel1.Controls.Add(btnOpts);
+            Controls.Add(Panel1);
+            Controls.Add(pnlHidden);
+            Font = new Font("Arial", 9f, FontStyle.Regular);
+            Name = "ctrlFlds";
+        }
+
+        private static Button NewTemplateButton(string name)
+        {
+            return new Button { Name = name, Size = new Size(23, 22), Image = new Bitmap(16, 16), TabStop = false };
+        }
+
+        #region "Field values"
+
+        /// <summary>
+        /// The field's control on the form, or its hidden box for a field that is not shown.
+        /// </summary>
+        internal Control FindMyControl(string fldName)
+        {
+            if (string.IsNullOrEmpty(fldName)) return null;
+            Control[] found = Panel1.Controls.Find(fldName, false);
+            if (found.Length == 0) found = pnlHidden.Controls.Find(fldName, false);
+            return found.Length > 0 ? found[0] : null;
+        }
+
+        internal void SelectControlByFieldName(string fldName)
+        {
+            Control ctrl = FindMyControl(fldName);
+            if (ctrl != null && ctrl.CanSelect) ctrl.Select();
+        }
+
+        internal void FillComboListBox(ArrayList listItems, string fldName, bool noDuplicates, bool blankFirst)
+        {
+            try
+            {
+                Control ctrl = FindMyControl(fldName);
+                if (listItems == null || !(ctrl is ComboBox || ctrl is ListBox)) return;
+
+                // The text shown stays as it was; only the choices are replaced.
+                string current = ctrl.Text;
+                IList items = ctrl is ComboBox ? (IList)((ComboBox)ctrl).Items : ((ListBox)ctrl).Items;
+                bool wasLoading = _isLoadingRow;
+                _isLoadingRow = true;
+                items.Clear();
+                if (blankFirst) items.Add("");
+                foreach (object item in listItems)
+                {
+                    if (noDuplicates && items.Contains(item.ToString())) continue;
+                    items.Add(item.ToString());
+                }
+                if (ctrl is ComboBox) ctrl.Text = current;
+                _isLoadingRow = wasLoading;
+            }
+            catch (Exception ex)
+            {
+                gLogs.WriteToLog(ref ex, true);
+            }
+        }
+
+        /// <summary>
+        /// The field's value as text: a check box gives "Yes" or "No".
+        /// </summary>
+        internal string GetFieldValue(string fldName)
+        {
+            Control ctrl = FindMyControl(fldName);
+            if (ctrl is CheckBox) return ((CheckBox)ctrl).Checked ? "Yes" : "No";
+            if (ctrl is PictureBox || ctrl == null) return "";
+            return ctrl.Text;
+        }
+
+        /// <summary>
+        /// Shows the value in the field's control, formatted by the field's format; displayValue is
+        /// not used by the program's callers, which pass "".
+        /// </summary>
+        internal void SetFieldValue(string fieldValue, string fldName, string displayValue)
+        {
+            Control ctrl = FindMyControl(fldName);
+            if (ctrl is CheckBox)
+            {
+                ((CheckBox)ctrl).Checked = fieldValue == "Yes";
+            }
+            else if (ctrl is TextBox)
+            {
+                ctrl.Text = FormatFieldText(fieldValue, ctrl.AccessibleDescription);
+            }
+            else if (ctrl != null && !(ctrl is PictureBox))
+            {
+                ctrl.Text = fieldValue;
+            }
+        }
+
+        /// <summary>
+        /// Loads a row into the controls, without reporting field changes.
+        /// </summary>
+        internal void LoadDataRow(DataRow dRow)
+        {
+            _isLoadingRow = true;
+            try
+            {
+                foreach (DataColumn col in dRow.Table.Columns)
+                {
+                    object value = dRow[col];
+                    if (FindMyControl(col.ColumnName) is PictureBox)
+                    {
+                        SetPicture((PictureBox)FindMyControl(col.ColumnName), value as byte[]);
+                    }
+                    else
+                    {
+                        SetFieldValue(value is DBNull ? "" : Convert.ToString(value, CultureInfo.InvariantCulture), col.ColumnName, "");
+                    }
+                }
+            }
+            finally
+            {
+                _isLoadingRow = false;
+            }
+        }
+
+        /// <summary>
+        /// Reads the controls back into the row. A number field that holds no number is named to
+        /// the user when promptUser is true, and the row is not read.
+        /// </summary>
+        internal bool ReadDataRow(ref DataRow dRow, bool promptUser)
+        {
+            foreach (DataColumn col in dRow.Table.Columns)
+            {
+                Control ctrl = FindMyControl(col.ColumnName);
+                if (ctrl == null) continue;
+
+                if (ctrl is PictureBox)
+                {
+                    dRow[col] = ctrl.Tag is byte[] ? ctrl.Tag : (object)DBNull.Value;
+                    continue;
+                }
+
+                string text = GetFieldValue(col.ColumnName).Trim();
+                if (col.DataType == typeof(string))
+                {
+                    dRow[col] = text;
+                }
+                else if (text.Length == 0)
+                {
+                    dRow[col] = DBNull.Value;
+                }
+                else if (double.TryParse(text, NumberStyles.Any, CultureInfo.CurrentCulture, out double number))
+                {
+                    dRow[col] = Convert.ChangeType(number, col.DataType, CultureInfo.InvariantCulture);
+                }
+                else
+                {
+                    if (promptUser)
+                    {
+                        Control label = Panel1.Controls["lbl" + col.ColumnName];
+                        MessageBox.Show("Please enter a number for " + (label != null && label.Text.Length > 0 ? label.Text : col.ColumnName) + ".", "Please Check", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    }
+                    SelectControlByFieldName(col.ColumnName);
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Formats a value by the design's format: n0/n1/n2 numbers, c0/c2 currency, d a short date.
+        /// Text that does not read as such is left as it is.
+        /// </summary>
+        internal static string FormatFieldText(string text, string fldFormat)
+        {
+            if (string.IsNullOrEmpty(text) || string.IsNullOrEmpty(fldFormat)) return text ?? "";
+            switch (fldFormat)
+            {
+                case "n0":
+                case "n1":
+                case "n2":
+                case "c0":
+                case "c2":
+                    if (double.TryParse(text, NumberStyles.Any, CultureInfo.CurrentCulture, out double number)
+                        || double.TryParse(text, NumberStyles.Any, CultureInfo.InvariantCulture, out number))
+                    {
+                        return number.ToString(fldFormat.ToUpper(), CultureInfo.CurrentCulture);
+                    }
+                    return text;
+                case "d":
+                    return DateTime.TryParse(text, out DateTime day) ? day.ToString("d") : text;
+                default:
+                    return text;
+            }
+        }
+
+        private void SetPicture(PictureBox pb, byte[] imageBytes)
+        {
+            pb.Tag = imageBytes;
+            pb.Image = imageBytes == null ? null : Image.FromStream(new MemoryStream(imageBytes));
+        }
+
+        /// <summary>
+        /// Reports a field event to the table object, with the open record's key.
+        /// </summary>
+        private void ReportToTable(string fldName, string buttonText, string fieldValue, clsProgs.MyCtrlActions ctrlAction)
+        {
+            if (_tableObject == null || _isLoadingRow) return;
+            _tableObject.RunToolsOption(fldName, buttonText, fieldValue, (int)ctrlAction, GetFieldValue(mData.FLD_KEYID));
+        }
+
+        #endregion
+
+        #region "Adding controls"
+
+        private void AddComboBoxField(string fldName, int fldWidth, int topPosition, int leftPosition, int tabCtr, bool allowAdd, bool refreshList, bool noAddButton, bool customButton, bool ctrlIsInGroup)
+        {
+            var cbo = new ComboBox();
+            try
+            {
+                Panel1.Controls.Add(cbo);
+                cbo.Name = fldName;
+                // A list that takes new values can be typed into; the others only choose.
+                cbo.DropDownStyle = allowAdd || refreshList ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList;
+                cbo.Width = fldWidth;
+                cbo.Top = topPosition;
+                cbo.Left = leftPosition;
+                cbo.TabIndex = tabCtr;
+                cbo.Anchor = AnchorStyles.Top | AnchorStyles.Left;
+                cbo.Font = Font;
+                cbo.TextChanged += (s, e) => ReportToTable(fldName, "", cbo.Text, clsProgs.MyCtrlActions.cmboBoxSuperChange);
+
+                if (refreshList)
+                {
+                    cbo.DropDown += (s, e) => ReportToTable(fldName, "", cbo.Text, clsProgs.MyCtrlActions.cmboBoxFillWRefresh);
+                }
+
+                if (refreshList && !noAddButton)
+                {
+                    // The small button beside the list adds the linked record, or edits the one
+                    // chosen.
+                    var btn = new Button { Name = "btnAdd" + fldName, TabStop = false, Size = btnCustomSm.Size, Image = btnCustomSm.Image, Text = "+" };
+                    Panel1.Controls.Add(btn);
+                    cbo.Width = fldWidth - (btn.Width + 2);
+                    btn.Left = cbo.Left + cbo.Width + 2;
+                    btn.Top = topPosition - 1;
+                    btn.Anchor = AnchorStyles.Top | AnchorStyles.Left;
+                    btn.Click += (s, e) => ReportToTable(fldName, "", cbo.Text, clsProgs.MyCtrlActions.addEditLinkedRecord);
+                }
+
+                if (customButton)
+                {
+                    var btn = new Button { Name = "btnCustom" + fldName, Tag = "", TabStop = false, Size = btnCustomSm.Size, Image = btnCustomSm.Image };
+                    Panel1.Controls.Add(btn);
+                    cbo.Width = fldWidth - (btn.Width + 2);
+                    btn.Left = cbo.Left + cbo.Width + 2;
+                    btn.Top = topPosition - 1;
+                    btn.Click += ButtonCustomClick;
+                }
+
+                LastCtrlRight = Math.Max(LastCtrlRight, leftPosition + fldWidth);
+            }
+            catch (Exception ex)
+            {
+                gLogs.WriteToLog(ref ex, true);
+            }
+        }
+
+        private void AddCheckBox(string fldName, string fldLabel, int fldWidth, int topPosition, int leftPosition, int tabCtr, string ctrlType)
+        {
+            var chk = new CheckBox();
+            try
+            {
+                Panel1.Controls.Add(chk);
+                chk.Name = fldName;
+                chk.Text = fldLabel;
+                chk.AutoSize = true;
+                chk.Top = topPosition;
+                chk.Left = leftPosition;
+                chk.TabIndex = tabCtr;
+                chk.Anchor = AnchorStyles.Top | AnchorStyles.Left;
+                chk.AutoCheck = !ctrlType.EndsWith("-ro");
+                LastCtrlRight = Math.Max(LastCtrlRight, leftPosition + chk.Width);
+            }
+            catch (Exception ex)
+            {
+                gLogs.WriteToLog(ref ex, true);
+            }
+        }
+
+        /// <summary>
+        /// A picture kept in the field; the button beside it loads one from a file.
+        /// </summary>
+        private void AddImageFieldControl(ref int curTop, string fldName, string fldFormat, int rowHeight, int fldWidth, int leftPosition, int tabCtr, string customBtns)
+        {
+            var pb = new PictureBox();
+            try
+            {
+                Panel1.Controls.Add(pb);
+                pb.Name = fldName;
+                pb.BorderStyle = BorderStyle.FixedSingle;
+                pb.SizeMode = PictureBoxSizeMode.Zoom;
+                pb.Top = curTop;
+                pb.Left = leftPosition;
+                pb.Height = rowHeight;
+                pb.Anchor = AnchorStyles.Top | AnchorStyles.Left;
+
+                var btn = new Button { Name = "btnBrowse" + fldName, TabStop = true, TabIndex = tabCtr, Size = btnBrowse.Size, Image = btnBrowse.Image, Text = "..." };
+                Panel1.Controls.Add(btn);
+                pb.Width = fldWidth - (btn.Width + 2);
+                btn.Left = pb.Left + pb.Width + 2;
+                btn.Top = curTop;
+                btn.Click += (s, e) =>
+                {
+                    using (var dlg = new OpenFileDialog { Filter = "Pictures|*.png;*.jpg;*.jpeg;*.gif;*.bmp|All Files|*.*" })
+                    {
+                        if (dlg.ShowDialog(this) == DialogResult.OK) LoadPictureFile(fldName, dlg.FileName);
+                    }
+                };
+
+                if (customBtns.Length > 0) AddCustomButton(customBtns, fldName, false);
+                LastCtrlRight = Math.Max(LastCtrlRight, leftPosition + fldWidth);
+            }
+            catch (Exception ex)
+            {
+                gLogs.WriteToLog(ref ex, true);
+            }
+        }
+
+        internal void LoadPictureFile(string fldName, string filePath)
+        {
+            try
+            {
+                SetPicture((PictureBox)FindMyControl(fldName), File.ReadAllBytes(filePath));
+            }
+            catch (Exception ex)
+            {
+                gLogs.WriteErrorLog("The picture could not be loaded:\r\n" + ex.Message, ex.ToString(), true);
+            }
+        }
+
+        /// <summary>
+        /// One button a design option, in a row above the fields; a click sends its text without
+        /// the trailing "+" to the table object.
+        /// </summary>
+        private void AddOptionButtons(ref int curTop, int colWidth, int maxWidth, string optionBtns)
+        {
+            int left = _defaultLeft;
+            foreach (string option in optionBtns.Split('|'))
+            {
+                string buttonText = option.TrimEnd('+');
+                if (buttonText.Length == 0) continue;
+                var btn = new Button { Name = "btnOption" + buttonText, Text = buttonText, AutoSize = true, Top = curTop, Left = left, TabStop = false };
+                Panel1.Controls.Add(btn);
+                btn.Click += (s, e) => ReportToTable("", buttonText, "", clsProgs.MyCtrlActions.itemMenuClickedOnForm);
+                left = btn.Right + _defaultGap;
+            }
+            curTop += btnOpts.Height + _defaultGap + 4;
+        }
+
+        /// <summary>
+        /// The design's buttons for a field, right of its control; each click is reported with its
+        /// text.
+        /// </summary>
+        internal void AddCustomButton(string customBtns, string fldName, bool buttonInFront)
+        {
+            Control ctrl = FindMyControl(fldName);
+            if (ctrl == null) return;
+            int left = buttonInFront ? ctrl.Left : ctrl.Right + 2;
+            foreach (string buttonText in customBtns.Split('|'))
+            {
+                if (buttonText.Length == 0) continue;
+                var btn = new Button { Name = "btnCustom" + fldName, Tag = buttonText, Text = buttonText, AutoSize = true, Top = ctrl.Top - 1, TabStop = false };
+                Panel1.Controls.Add(btn);
+                if (buttonInFront)
+                {
+                    left -= btn.Width + 2;
+                    btn.Left = left;
+                }
+                else
+                {
+                    btn.Left = left;
+                    left = btn.Right + 2;
+                }
+                btn.Click += ButtonCustomClick;
+                LastCtrlRight = Math.Max(LastCtrlRight, btn.Right);
+            }
+        }
+
+        #endregion
+
+        #region "Field handlers"
+
+        private static string FieldNameOf(object sender, string prefix)
+        {
+            string name = ((Control)sender).Name;
+            return name.StartsWith(prefix) ? name.Substring(prefix.Length) : name;
         }
 
         private void ButtonCustomClick(object sender, EventArgs e)
         {
-            gLogs.WriteErrorLog("ButtonCustomClick is not there yet.", "");
+            var btn = (Button)sender;
+            string fldName = FieldNameOf(sender, "btnCustom");
+            string buttonText = btn.Tag is string && ((string)btn.Tag).Length > 1 ? (string)btn.Tag : btn.Text;
+            ReportToTable(fldName, buttonText, GetFieldValue(fldName), clsProgs.MyCtrlActions.ctrlXtraCommand001);
         }
 
         private void ButtonColorClick(object sender, EventArgs e)
         {
-            gLogs.WriteErrorLog("ButtonColorClick is not there yet.", "");
+            string fldName = FieldNameOf(sender, "btnColor");
+            ReportToTable(fldName, "", GetFieldValue(fldName), clsProgs.MyCtrlActions.ctrlColor844331);
+        }
+
+        private void TextBoxLeave(object sender, EventArgs e)
+        {
+            var tb = (TextBox)sender;
+            tb.Text = FormatFieldText(tb.Text.Trim(), tb.AccessibleDescription);
+        }
+
+        /// <summary>
+        /// Leaving the box accepts the completion that TextBoxLookupAutoType offered.
+        /// </summary>
+        private void TextBoxLostFocus(object sender, EventArgs e)
+        {
+            ((TextBox)sender).SelectionLength = 0;
+        }
+
+        /// <summary>
+        /// In a type-ahead field of the design, completes the typed text with the first value the
+        /// table already holds that starts with it; the completion stays selected.
+        /// </summary>
+        private void TextBoxLookupAutoType(object sender, KeyEventArgs e)
+        {
+            var tb = (TextBox)sender;
+            if (_tableObject == null || e.KeyCode == Keys.Back || e.KeyCode == Keys.Delete || tb.Text.Length == 0) return;
+            if (Array.IndexOf(_tableObject._typeAheadFields.Split('|'), tb.Name) < 0) return;
+
+            string typed = tb.Text.Substring(0, tb.SelectionStart);
+            foreach (object value in _tableObject.ReadFieldList(tb.Name, mData.FILTER_ACTIVE, ""))
+            {
+                if (value.ToString().StartsWith(typed, StringComparison.CurrentCultureIgnoreCase) && typed.Length > 0)
+                {
+                    tb.Text = typed + value.ToString().Substring(typed.Length);
+                    tb.Select(typed.Length, tb.Text.Length - typed.Length);
+                    return;
+                }
+            }
+        }
+
+        private void EnterToTabForwardKillBeep(object sender, KeyPressEventArgs e)
+        {
+            if (e.KeyChar == (char)Keys.Return && !((TextBox)sender).AcceptsReturn) e.Handled = true;
+        }
+
+        private void EnterToTabForward(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Return && !((TextBox)sender).AcceptsReturn)
+            {
+                e.Handled = true;
+                Panel1.SelectNextControl((Control)sender, true, true, true, true);
+            }
+        }
+
+        /// <summary>
+        /// A right click in an empty box fills in the design's @DEFAULT value, or today for a date.
+        /// </summary>
+        private void DefaultValueAdd(object sender, MouseEventArgs e)
+        {
+            var tb = (TextBox)sender;
+            if (e.Button != MouseButtons.Right || tb.ReadOnly || tb.Text.Length > 0 || _tableObject == null) return;
+
+            int idx = Array.IndexOf(_tableObject._fldNames.Split('|'), tb.Name);
+            string calc = idx >= 0 ? _tableObject._fldCalcs.Split('|')[idx] : "";
+            if (calc.StartsWith("@DEFAULT("))
+                tb.Text = calc.Substring(9, calc.Length - 10);
+            else if (tb.AccessibleDescription == "d")
+                tb.Text = DateTime.Today.ToString("d");
+        }
+
+        private void OpenCalculator(object sender, EventArgs e)
+        {
+            var tb = (TextBox)sender;
+            if (tb.ReadOnly) return;
+            string result = dlgFieldEditor.Calculate(tb.Text);
+            if (result != null) tb.Text = FormatFieldText(result, tb.AccessibleDescription);
+        }
+
+        private void OpenCalendar(object sender, EventArgs e)
+        {
+            var tb = (TextBox)sender;
+            if (tb.ReadOnly) return;
+            DateTime? day = dlgFieldEditor.PickDate(tb.Text);
+            if (day.HasValue) tb.Text = day.Value.ToString("d");
+        }
+
+        private void OpenTextEditor(object sender, EventArgs e)
+        {
+            var tb = (TextBox)sender;
+            Control label = Panel1.Controls["lbl" + tb.Name];
+            string text = dlgFieldEditor.EditText(tb.Text, label != null ? label.Text : tb.Name, tb.ReadOnly);
+            if (text != null) tb.Text = text;
+        }
+
+        private void OpenWebsite(object sender, EventArgs e)
+        {
+            string address = ((TextBox)sender).Text.Trim();
+            if (address.Length > 0) gUtils.OpenWebSite(address);
+        }
+
+        private void SendEmail(object sender, EventArgs e)
+        {
+            string address = ((TextBox)sender).Text.Trim();
+            if (address.Length > 0) gUtils.OpenWebSite("mailto:" + address);
+        }
+
+        #endregion
+
+        private void ButtonBrowse(object sender, EventArgs e)
+        {
+            gLogs.WriteErrorLog("ButtonBrowse is not there yet.", "");
         }
 
         private void ButtonTogglePasswordChar(object sender, EventArgs e)
@@ -96,36 +638,6 @@ namespace BaseCode6
             gLogs.WriteErrorLog("ButtonPasswordCopyFieldText is not there yet.", "");
         }
 
-        private void TextBoxLeave(object sender, EventArgs e)
-        {
-            gLogs.WriteErrorLog("TextBoxLeave is not there yet.", "");
-        }
-
-        private void OpenWebsite(object sender, EventArgs e)
-        {
-            gLogs.WriteErrorLog("OpenWebsite is not there yet.", "");
-        }
-
-        private void SendEmail(object sender, EventArgs e)
-        {
-            gLogs.WriteErrorLog("SendEmail is not there yet.", "");
-        }
-
-        private void OpenCalculator(object sender, EventArgs e)
-        {
-            gLogs.WriteErrorLog("OpenCalculator is not there yet.", "");
-        }
-
-        private void OpenCalendar(object sender, EventArgs e)
-        {
-            gLogs.WriteErrorLog("OpenCalendar is not there yet.", "");
-        }
-
-        private void OpenTextEditor(object sender, EventArgs e)
-        {
-            gLogs.WriteErrorLog("OpenTextEditor is not there yet.", "");
-        }
-
         private void OpenRTFEditor(object sender, EventArgs e)
         {
             gLogs.WriteErrorLog("OpenRTFEditor is not there yet.", "");
@@ -141,44 +653,9 @@ namespace BaseCode6
             gLogs.WriteErrorLog("AttachmentEnablePreviewButton is not there yet.", "");
         }
 
-        private void TextBoxLostFocus(object sender, EventArgs e)
-        {
-            gLogs.WriteErrorLog("TextBoxLostFocus is not there yet.", "");
-        }
-
         private void RichTextBoxCopyText(object sender, EventArgs e)
         {
             gLogs.WriteErrorLog("RichTextBoxCopyText is not there yet.", "");
-        }
-
-        private void TextBoxLookupAutoType(object sender, KeyEventArgs e)
-        {
-            gLogs.WriteErrorLog("TextBoxLookupAutoType is not there yet.", "");
-        }
-
-        private void EnterToTabForward(object sender, KeyEventArgs e)
-        {
-            gLogs.WriteErrorLog("EnterToTabForward is not there yet.", "");
-        }
-
-        private void EnterToTabForwardKillBeep(object sender, KeyPressEventArgs e)
-        {
-            gLogs.WriteErrorLog("EnterToTabForwardKillBeep is not there yet.", "");
-        }
-
-        private void DefaultValueAdd(object sender, MouseEventArgs e)
-        {
-            gLogs.WriteErrorLog("DefaultValueAdd is not there yet.", "");
-        }
-
-        internal void AddCustomButton(string customBtns, string fldName, bool buttonInFront)
-        {
-            gLogs.WriteErrorLog("AddCustomButton is not there yet.", "");
-        }
-
-        private void AddOptionButtons(ref int curTop, int colWidth, int maxWidth, string optionBtns)
-        {
-            gLogs.WriteErrorLog("AddOptionButtons is not there yet.", "");
         }
 
         private void AddHelpButton(string fldName, int leftPosition, int topPosition, int tabCtr)
@@ -191,21 +668,6 @@ namespace BaseCode6
             gLogs.WriteErrorLog("AddCommentButton is not there yet.", "");
         }
 
-        private void AddImageFieldControl(ref int curTop, string fldName, string fldFormat, int rowHeight, int fldWidth, int leftPosition, int tabCtr, string customBtns)
-        {
-            gLogs.WriteErrorLog("AddImageFieldControl is not there yet.", "");
-        }
-
-        private void AddComboBoxField(string fldName, int fldWidth, int topPosition, int leftPosition, int tabCtr, bool allowAdd, bool refreshList, bool noAddButton, bool customButton, bool ctrlIsInGroup)
-        {
-            gLogs.WriteErrorLog("AddComboBoxField is not there yet.", "");
-        }
-
-        private void AddCheckBox(string fldName, string fldLabel, int fldWidth, int topPosition, int leftPosition, int tabCtr, string ctrlType)
-        {
-            gLogs.WriteErrorLog("AddCheckBox is not there yet.", "");
-        }
-
         private void AddCheckedListbox(string fldName, int rowHeight, int fldWidth, int topPosition, int leftPosition, int tabCtr, string customBtns, bool multiSelect, bool ctrlIsInGroup)
         {
             gLogs.WriteErrorLog("AddCheckedListbox is not there yet.", "");
@@ -214,33 +676,6 @@ namespace BaseCode6
         private void AddListBox(string fldName, int rowHeight, int fldWidth, int topPosition, int leftPosition, int tabCtr, string customBtns, bool scriptOnly, bool scriptButton, bool displayOnly, bool multiSelect, bool ctrlIsInGroup, bool selectAll)
         {
             gLogs.WriteErrorLog("AddListBox is not there yet.", "");
-        }
-
-        internal Control FindMyControl(string fldName)
-        {
-            gLogs.WriteErrorLog("FindMyControl is not there yet.", "");
-            return null;
-        }
-
-        internal void SelectControlByFieldName(string fldName)
-        {
-            gLogs.WriteErrorLog("SelectControlByFieldName is not there yet.", "");
-        }
-
-        internal void FillComboListBox(ArrayList listItems, string fldName, bool noDuplicates, bool blankFirst)
-        {
-            gLogs.WriteErrorLog("FillComboListBox is not there yet.", "");
-        }
-
-        internal void SetFieldValue(string fieldValue, string fldName, string displayValue)
-        {
-            gLogs.WriteErrorLog("SetFieldValue is not there yet.", "");
-        }
-
-        internal string GetFieldValue(string fldName)
-        {
-            gLogs.WriteErrorLog("GetFieldValue is not there yet.", "");
-            return "";
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.IO;
@@ -243,14 +244,18 @@ namespace BaseCode6
             return values;
         }
 
-        internal static DataTable ReadTableData(string tableName, bool showError, int maxRows, string whereClause, string sortOrder, bool includeDeleted)
+        /// <summary>
+        /// The rows that pass the where clause (not the deleted ones unless asked); @p0, @p1 … in
+        /// the clause take the values given.
+        /// </summary>
+        internal static DataTable ReadTableData(string tableName, bool showError, int maxRows, string whereClause, string sortOrder, bool includeDeleted, params object[] values)
         {
             try
             {
                 string where = includeDeleted ? whereClause : (whereClause.Length > 0 ? "(" + whereClause + ") AND " : "") + "IsDeleted = 'No'";
                 string sqlText = "SELECT * FROM [" + tableName + "]" + (where.Length > 0 ? " WHERE " + where : "")
                     + (sortOrder.Length > 0 ? " ORDER BY " + sortOrder : "") + (maxRows > 0 ? " LIMIT " + maxRows : "");
-                return gData.ReadDataTable(mData.CurrentConnectionString, sqlText);
+                return gData.ReadDataTable(mData.CurrentConnectionString, sqlText, values);
             }
             catch (Exception ex)
             {
@@ -446,15 +451,72 @@ namespace BaseCode6
             return days.ToString();
         }
 
-        internal static string AddEditRecord(ref string keyValue, bool isNewRecord, bool isCopyRecord, bool isDeletedRecord, string tableName, string parentKeyID = "", string parentName = "")
+        /// <summary>
+        /// The child sheets of the open table page, by child table.
+        /// </summary>
+        internal static Dictionary<string, ctrlSheet> _childSheets = new Dictionary<string, ctrlSheet>();
+
+        /// <summary>
+        /// The table's object, ready for the user, with the edit right as _isEditor; null (and the
+        /// user told) when the user may not view the table.
+        /// </summary>
+        internal static objTbl OpenTableObject(string tableName)
         {
-            gLogs.WriteErrorLog("AddEditRecord is not there yet.", tableName);
-            return "";
+            bool wasInitialized = false, allowDelete = false, allowEdit = false, allowView = false;
+            if (!IsObjectInitialized(ref wasInitialized, tableName)) return null;
+            if (!UserAccessByTable(ref allowDelete, ref allowEdit, ref allowView, tableName, ""))
+            {
+                System.Windows.Forms.MessageBox.Show("You have no access to " + tableName.Replace("_", " ") + ".", "No Access");
+                return null;
+            }
+            objTbl tableObject = ReferenceToTableObject(tableName);
+            tableObject._isEditor = allowEdit;
+            return tableObject;
         }
 
+        /// <summary>
+        /// Opens the record form for a new row, a row or a copy of it, or deletes the row after
+        /// asking; returns the navigator value of the row saved or deleted (its key in keyValue),
+        /// "" when nothing was done.
+        /// </summary>
+        internal static string AddEditRecord(ref string keyValue, bool isNewRecord, bool isCopyRecord, bool isDeletedRecord, string tableName, string parentKeyID = "", string parentName = "")
+        {
+            try
+            {
+                objTbl tableObject = OpenTableObject(tableName);
+                if (tableObject == null) return "";
+
+                if (isDeletedRecord)
+                {
+                    DataRow dRow = tableObject.ReadDataRow(keyValue);
+                    if (dRow == null) return "";
+                    string navigatorValue = dRow[tableObject._navigatorFld].ToString();
+                    if (System.Windows.Forms.MessageBox.Show("Delete \"" + navigatorValue + "\"?", "Delete Record", System.Windows.Forms.MessageBoxButtons.YesNo,
+                        System.Windows.Forms.MessageBoxIcon.Question) != System.Windows.Forms.DialogResult.Yes) return "";
+                    return tableObject.DeleteRecord(keyValue) ? navigatorValue : "";
+                }
+
+                return dlgRecord.ShowRecord(tableObject, ref keyValue, isNewRecord, isCopyRecord, !tableObject._isEditor, parentKeyID, parentName);
+            }
+            catch (Exception ex)
+            {
+                gLogs.WriteToLog(ref ex, true);
+                return "";
+            }
+        }
+
+        /// <summary>
+        /// Reloads the open page's sheet of that child table with the rows of the where clause, in
+        /// which @p0 stands for the parent key.
+        /// </summary>
         internal static void ChildLoadWorksheet(string childTable, string whereClause, string parentKeyID, bool forceReload)
         {
-            gLogs.WriteErrorLog("ChildLoadWorksheet is not there yet.", childTable);
+            if (!_childSheets.TryGetValue(childTable, out ctrlSheet sheet)) return;
+            sheet._parentKeyID = parentKeyID;
+            if (whereClause.Contains("@p0"))
+                sheet.LoadSheet(whereClause, parentKeyID);
+            else
+                sheet.LoadSheet(whereClause);
         }
 
         internal static void ShowColorDialog(ctrlFlds cFlds, string fieldName, string fieldValue)

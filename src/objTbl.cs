@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
+using System.Windows.Forms;
 
 namespace BaseCode6
 {
@@ -191,24 +193,203 @@ namespace BaseCode6
             }
         }
 
+        /// <summary>
+        /// One row of this table in the design's own column types; null when there is none.
+        /// </summary>
+        internal DataRow ReadDataRow(string keyID)
+        {
+            DataTable dtTbl = gData.ReadDataTable(_connString, "SELECT * FROM [" + _tableName + "] WHERE [" + _keyFld + "] = @p0", keyID);
+            if (dtTbl.Rows.Count == 0) return null;
+
+            DataRow dRow = _newTbl.NewRow();
+            foreach (DataColumn col in _newTbl.Columns)
+            {
+                object value = dtTbl.Columns.Contains(col.ColumnName) ? dtTbl.Rows[0][col.ColumnName] : DBNull.Value;
+                if (!(value is DBNull))
+                {
+                    dRow[col] = col.DataType == typeof(byte[]) ? value : Convert.ChangeType(value, col.DataType, CultureInfo.InvariantCulture);
+                }
+            }
+            return dRow;
+        }
+
+        /// <summary>
+        /// An empty row for a new record; a child's row points at its parent record.
+        /// </summary>
+        internal DataRow NewDataRow(string parentKeyID, string parentName)
+        {
+            DataRow dRow = _newTbl.NewRow();
+            if (_parentTable.Length > 0 && parentKeyID.Length > 0)
+            {
+                dRow[_parentKeyFld] = parentKeyID;
+                dRow[_parentNavFld] = parentName;
+            }
+            return dRow;
+        }
+
+        /// <summary>
+        /// A new row holding the values of another: it gets its own key and number, and the copy
+        /// field is marked as a copy.
+        /// </summary>
+        internal DataRow CopyDataRow(DataRow source)
+        {
+            DataRow dRow = _newTbl.NewRow();
+            dRow.ItemArray = source.ItemArray;
+            dRow[_keyFld] = DBNull.Value;
+            if (_autoNumField.Length > 0) dRow[_autoNumField] = DBNull.Value;
+            if (_copyField.Length > 0) dRow[_copyField] = dRow[_copyField] + " (Copy)";
+            return dRow;
+        }
+
+        /// <summary>
+        /// Saves a row from a form: the automatic number, the calculations and checks, the
+        /// duplicate check, the write, then RecordSaved and the parent's recalculation.
+        /// </summary>
+        internal bool SaveDataRow(ref DataRow dRow, bool isNewRecord, bool promptUser)
+        {
+            try
+            {
+                if (isNewRecord) SetAutoNumber(dRow);
+                if (!ValidateDataRow(ref dRow, isNewRecord, promptUser)) return false;
+
+                if (IsDuplicate(dRow))
+                {
+                    if (promptUser)
+                    {
+                        MessageBox.Show("A record \"" + dRow[_dupCheckFld] + "\" already exists.", "Duplicate Record", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    }
+                    return false;
+                }
+
+                if (!SaveDataRowNoChecks(ref dRow, isNewRecord)) return false;
+                RecordSaved(ref dRow, isNewRecord);
+                TellParentAndNames(dRow);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                gLogs.WriteToLog(ref ex, true);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Marks the record deleted; lists and sheets leave it out from then on.
+        /// </summary>
+        internal bool DeleteRecord(string keyID)
+        {
+            DataRow dRow = ReadDataRow(keyID);
+            if (dRow == null) return false;
+            dRow["IsDeleted"] = "Yes";
+            if (!SaveDataRowNoChecks(ref dRow, false)) return false;
+            TellParentAndNames(dRow);
+            return true;
+        }
+
+        private void TellParentAndNames(DataRow dRow)
+        {
+            if (_parentTable.Length > 0)
+            {
+                objTbl parent = gBase.ReferenceToTableObject(_parentTable);
+                if (parent != null) parent.ParentChildRecordSaved(_tableName, dRow[_parentKeyFld].ToString());
+            }
+            if (Array.IndexOf(gApp.TABLES_PARENT.Split('|'), _tableName) >= 0)
+            {
+                gApp.UpdateParentNames(_tableName);
+            }
+        }
+
+        /// <summary>
+        /// A new row's empty number field gets the next number after the highest one used (within
+        /// the parent record for a child table), starting after _autoNumStart.
+        /// </summary>
+        private void SetAutoNumber(DataRow dRow)
+        {
+            if (_autoNumField.Length == 0 || dRow[_autoNumField].ToString().Length > 0) return;
+
+            bool inParent = _parentTable.Length > 0;
+            object highest = gData.ExecuteScalar(_connString, "SELECT MAX(CAST([" + _autoNumField + "] AS INTEGER)) FROM [" + _tableName + "]"
+                + (inParent ? " WHERE [" + _parentKeyFld + "] = @p0" : ""), inParent ? new object[] { dRow[_parentKeyFld] } : new object[0]);
+            long next = (highest is DBNull || highest == null ? _autoNumStart : Math.Max(_autoNumStart, Convert.ToInt64(highest))) + 1;
+            dRow[_autoNumField] = Convert.ChangeType(next, dRow.Table.Columns[_autoNumField].DataType, CultureInfo.InvariantCulture);
+        }
+
+        private bool IsDuplicate(DataRow dRow)
+        {
+            if (_dupCheckFld.Length == 0) return false;
+
+            bool inParent = _parentTable.Length > 0;
+            object count = gData.ExecuteScalar(_connString, "SELECT COUNT(*) FROM [" + _tableName + "] WHERE [" + _dupCheckFld + "] = @p0 AND IsDeleted = 'No' AND ["
+                + _keyFld + "] <> @p1" + (inParent ? " AND [" + _parentKeyFld + "] = @p2" : ""),
+                inParent ? new object[] { dRow[_dupCheckFld], dRow[_keyFld], dRow[_parentKeyFld] } : new object[] { dRow[_dupCheckFld], dRow[_keyFld] });
+            return Convert.ToInt64(count) > 0;
+        }
+
+        /// <summary>
+        /// Fills every list field of the design not handled already with the values the table
+        /// holds; a Yes/No list gets Yes and No.
+        /// </summary>
         internal void FillListBoxes(ref ctrlFlds cFlds, ref ArrayList handledFields)
         {
-            gLogs.WriteErrorLog("FillListBoxes is not there yet.", _tableName);
+            string[] names = _fldNames.Split('|');
+            string[] controls = _fldControls.Split('|');
+            for (int i = 0; i < names.Length && i < controls.Length; i++)
+            {
+                bool isList = controls[i].StartsWith("cbo") || controls[i].StartsWith("lst") || controls[i].StartsWith("chklst");
+                if (!isList || controls[i].StartsWith("cbo-refresh") || handledFields.Contains(names[i])) continue;
+
+                ArrayList values = controls[i].StartsWith("cbo-yn") ? new ArrayList { "Yes", "No" } : ReadFieldList(names[i], mData.FILTER_ACTIVE, "");
+                cFlds.FillComboListBox(values, names[i], true, controls[i].StartsWith("cbo"));
+            }
         }
 
+        /// <summary>
+        /// Computes the open record's calculated fields again (the ones over child rows too),
+        /// saves it when asked, and shows the result in its form.
+        /// </summary>
         internal void RecalculateRecord(bool saveRecord)
         {
-            gLogs.WriteErrorLog("RecalculateRecord is not there yet.", _tableName);
+            try
+            {
+                string keyID = _cFlds == null ? "" : _cFlds.GetFieldValue(_keyFld);
+                DataRow dRow = keyID.Length > 0 ? ReadDataRow(keyID) : null;
+                if (dRow == null) return;
+
+                ValidateDataRow(ref dRow, false, false);
+                if (saveRecord) SaveDataRowNoChecks(ref dRow, false);
+                _cFlds.LoadDataRow(dRow);
+            }
+            catch (Exception ex)
+            {
+                gLogs.WriteToLog(ref ex, true);
+            }
         }
 
+        /// <summary>
+        /// Loads the child sheets of the open page with the rows of this parent record; a record
+        /// already loaded is not read again.
+        /// </summary>
         internal void LoadChildSheetData(string parentKeyID, bool forceReload)
         {
-            gLogs.WriteErrorLog("LoadChildSheetData is not there yet.", _tableName);
+            if (parentKeyID == _lastParentKey && !forceReload) return;
+            _lastParentKey = parentKeyID;
+            _parentRecordKeyID = parentKeyID;
+
+            foreach (string childTable in _childTables.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                bool wasInitialized = false;
+                if (!gBase.IsObjectInitialized(ref wasInitialized, childTable)) continue;
+                string childKeyFld = gBase.ReferenceToTableObject(childTable)._parentKeyFld;
+                gBase.ChildLoadWorksheet(childTable, "[" + childKeyFld + "] = @p0", parentKeyID, forceReload);
+            }
         }
 
+        /// <summary>
+        /// Shows the record read-only.
+        /// </summary>
         internal void ViewRecord(string keyID)
         {
-            gLogs.WriteErrorLog("ViewRecord is not there yet.", _tableName);
+            dlgRecord.ShowRecord(this, ref keyID, false, false, true, "", "");
         }
     }
 }
