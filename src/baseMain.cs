@@ -35,6 +35,7 @@ namespace BaseCode6
 
             mnuTools.Items.Add("Measurement Converter...", null, (s, e) => new dlgConverter().ShowConverter());
             mnuSystem.Items.Add("Open Database...", null, (s, e) => { OpenDBFromList(); OpenPage(); });
+            mnuSystem.Items.Add("Replication Settings...", null, (s, e) => gReplication.OpenReplicationDialog());
             mnuSupport.Items.Add("Visit Website", null, (s, e) => gUtils.OpenWebSite(gApp.AppWebAddress));
             mnuSupport.Items.Add("E-mail Support", null, (s, e) => gUtils.OpenWebSite("mailto:" + gApp.AppEmailAddress));
         }
@@ -68,6 +69,7 @@ namespace BaseCode6
             try
             {
                 gApp.VerifyLicenseRequirements();
+                gReplication.EnableRemoteReplication = gPrefs.UserPrefRead(dlgReplication.SECTION_KEY, dlgReplication.ENABLE_KEY) == "1";
                 OpenPage();
                 FloatForm(gPrefs.UserPrefRead(_sectionKey, "FloatList") == "1");
             }
