@@ -39,6 +39,7 @@ namespace BaseCode6
                 mnuDBUtils.Items.Add(tableName.Replace("_", " "), null, (s, e) => OpenWorksheet(tableName));
             }
             mnuSystem.Items.Add("Open Database...", null, (s, e) => { OpenDBFromList(); OpenPage(); });
+            mnuSystem.Items.Add("Replication Settings...", null, (s, e) => gReplication.OpenReplicationDialog());
             mnuSupport.Items.Add("Visit Website", null, (s, e) => gUtils.OpenWebSite(gApp.AppWebAddress));
             mnuSupport.Items.Add("E-mail Support", null, (s, e) => gUtils.OpenWebSite("mailto:" + gApp.AppEmailAddress));
         }
@@ -72,6 +73,7 @@ namespace BaseCode6
             try
             {
                 gApp.VerifyLicenseRequirements();
+                gReplication.EnableRemoteReplication = gPrefs.UserPrefRead(dlgReplication.SECTION_KEY, dlgReplication.ENABLE_KEY) == "1";
                 OpenPage();
                 FloatForm(gPrefs.UserPrefRead(_sectionKey, "FloatList") == "1");
             }
