@@ -572,10 +572,9 @@ namespace BaseCode6
             var tb = (TextBox)sender;
             if (e.Button != MouseButtons.Right || tb.ReadOnly || tb.Text.Length > 0 || _tableObject == null) return;
 
-            int idx = Array.IndexOf(_tableObject._fldNames.Split('|'), tb.Name);
-            string calc = idx >= 0 ? _tableObject._fldCalcs.Split('|')[idx] : "";
-            if (calc.StartsWith("@DEFAULT("))
-                tb.Text = calc.Substring(9, calc.Length - 10);
+            string defaultValue = _tableObject.DefaultValue(tb.Name);
+            if (defaultValue.Length > 0)
+                tb.Text = defaultValue;
             else if (tb.AccessibleDescription == "d")
                 tb.Text = DateTime.Today.ToString("d");
         }

@@ -34,6 +34,7 @@ namespace BaseCode6
             btnNew.Click += (s, e) => EditRecord(true, false);
             btnEdit.Click += (s, e) => EditRecord(false, false);
             btnDelete.Click += (s, e) => EditRecord(false, true);
+            grdSheet.DataBindingComplete += (s, e) => FormatColumns();
             grdSheet.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0) EditRecord(false, false); };
         }
 
@@ -69,8 +70,14 @@ namespace BaseCode6
             _whereValues = values;
             DataTable dtTbl = gBase.ReadTableData(_tableObject._tableName, true, 0, whereClause, _tableObject._defSort, false, values);
             grdSheet.DataSource = dtTbl;
-            if (dtTbl == null) return;
+        }
 
+        /// <summary>
+        /// The grid makes its columns when it is bound; each then gets the design's label, format
+        /// and visibility.
+        /// </summary>
+        private void FormatColumns()
+        {
             string[] names = _tableObject._fldNames.Split('|');
             string[] labels = _tableObject._fldLabels.Split('|');
             string[] visible = _tableObject._fldVisible.Split('|');

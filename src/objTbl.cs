@@ -219,12 +219,27 @@ namespace BaseCode6
         internal DataRow NewDataRow(string parentKeyID, string parentName)
         {
             DataRow dRow = _newTbl.NewRow();
+            foreach (DataColumn col in _newTbl.Columns)
+            {
+                string value = DefaultValue(col.ColumnName);
+                if (value.Length > 0) dRow[col] = Convert.ChangeType(value, col.DataType, CultureInfo.InvariantCulture);
+            }
             if (_parentTable.Length > 0 && parentKeyID.Length > 0)
             {
                 dRow[_parentKeyFld] = parentKeyID;
                 dRow[_parentNavFld] = parentName;
             }
             return dRow;
+        }
+
+        /// <summary>
+        /// The field's @DEFAULT value in the design; "" when it has none.
+        /// </summary>
+        internal string DefaultValue(string fieldName)
+        {
+            int idx = Array.IndexOf(_fldNames.Split('|'), fieldName);
+            string calc = idx >= 0 ? _fldCalcs.Split('|')[idx] : "";
+            return calc.StartsWith("@DEFAULT(") ? calc.Substring(9, calc.Length - 10) : "";
         }
 
         /// <summary>

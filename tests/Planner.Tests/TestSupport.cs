@@ -62,6 +62,15 @@ namespace Planner.Tests
         /// </summary>
         internal static void WhenMessageBox(Action<string> read)
         {
+            AnswerMessageBox("", read);
+        }
+
+        /// <summary>
+        /// Reads the text of the message box that is open, then presses its button of that text
+        /// ("" closes it).
+        /// </summary>
+        internal static void AnswerMessageBox(string buttonText, Action<string> read)
+        {
             DateTime until = DateTime.Now.AddSeconds(10);
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += (s, e) =>
@@ -73,7 +82,8 @@ namespace Planner.Tests
                 if (box == null) return;
                 read(string.Join("\n", box.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
                     .Where(f => f.FieldType == typeof(string)).Select(f => (string)f.GetValue(box))));
-                box.Close();
+                Button answer = box.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == buttonText);
+                if (answer != null) answer.PerformClick(); else box.Close();
             };
             timer.Start();
         }
@@ -83,7 +93,15 @@ namespace Planner.Tests
         /// </summary>
         internal static void Click(Control ctrl)
         {
-            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ctrl, new object[] { EventArgs.Empty });
+            Raise(ctrl, "OnClick");
+        }
+
+        /// <summary>
+        /// Raises a control's event as the user's action does ("OnDoubleClick", "OnLeave", ...).
+        /// </summary>
+        internal static void Raise(Control ctrl, string onEvent)
+        {
+            typeof(Control).GetMethod(onEvent, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(EventArgs) }, null).Invoke(ctrl, new object[] { EventArgs.Empty });
         }
 
         internal static void Pump(int milliseconds = 200)
