@@ -89,7 +89,7 @@ namespace BaseCode6
 
         private void InitializeComponent()
         {
-            Panel1 = new Panel { Name = "Panel1", Dock = DockStyle.Fill, AutoScroll = true };
+            Panel1 = new Panel { Name = "Panel1", AutoScroll = true };
             pnlHidden = new Panel { Name = "pnlHidden", Visible = false };
             mnuOpts = new ContextMenuStrip();
 
@@ -108,6 +108,9 @@ namespace BaseCode6
             btnOpts.Visible = false;
             btnOpts.Click += (s, e) => mnuOpts.Show(btnOpts, 0, btnOpts.Height);
 
+            // The panel follows the control's size at once (not at the next layout), since
+            // InitializeFieldControl reads its width right after setting the control's.
+            SizeChanged += (s, e) => Panel1.Size = ClientSize;
             Panel1.Controls.Add(btnOpts);
             Controls.Add(Panel1);
             Controls.Add(pnlHidden);

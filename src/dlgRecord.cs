@@ -13,7 +13,7 @@ namespace BaseCode6
         internal ToolStrip tlsRecord = new ToolStrip { Name = "tlsRecord", GripStyle = ToolStripGripStyle.Hidden };
         internal ToolStripButton btnSave = new ToolStripButton("Save") { Name = "btnSave" };
         internal ToolStripButton btnCancel = new ToolStripButton("Cancel") { Name = "btnCancel" };
-        internal ctrlFlds cFlds = new ctrlFlds { Dock = DockStyle.Fill };
+        internal ctrlFlds cFlds = new ctrlFlds();
 
         private objTbl _tableObject;
         private DataRow _dataRow;
@@ -29,6 +29,7 @@ namespace BaseCode6
             ShowInTaskbar = false;
             _allowEnterToCloseForm = false;
             tlsRecord.Items.AddRange(new ToolStripItem[] { btnSave, btnCancel });
+            cFlds.Dock = DockStyle.Fill;
             Controls.Add(cFlds);
             Controls.Add(tlsRecord);
             btnSave.Click += (s, e) => SaveRecord();
@@ -89,6 +90,9 @@ namespace BaseCode6
             string labels = tableObject._fldLabels;
             gApp.ChangeFieldLabels(ref labels, tableObject._tableName);
             cFlds._tableObject = tableObject;
+            // The form control sizes itself from the design, so it is docked only when built.
+            DockStyle dock = cFlds.Dock;
+            cFlds.Dock = DockStyle.None;
             if (!cFlds.InitializeFieldControl(tableObject._fldNames, labels, tableObject._fldTypes, tableObject._fldLengths, tableObject._fldFormats,
                 tableObject._fldRequired, tableObject._fldVisible, tableObject._fldControls, tableObject._fldButtons, tableObject._fldWidths,
                 tableObject._fldGroups, tableObject._fldSections, tableObject._optionBtns, tableObject._defaultColumnWidth, tableObject._defaultColumnWidth2,
@@ -96,6 +100,7 @@ namespace BaseCode6
             {
                 return false;
             }
+            cFlds.Dock = dock;
             tableObject.FillLists(ref cFlds);
             return true;
         }

@@ -289,6 +289,15 @@ namespace BaseCode6
                     dRow[mData.FLD_KEYID] = Guid.NewGuid().ToString();
                 }
 
+                // Dates are kept as yyyy-MM-dd, and the calculations read them so.
+                for (int i = 0; i < fN.Length; i++)
+                {
+                    if (fT[i] == mData.FLDTYPE_DATE && DateTime.TryParse(FieldText(dRow, fN[i]), out DateTime dateValue))
+                    {
+                        dRow[fN[i]] = dateValue.ToString("yyyy-MM-dd");
+                    }
+                }
+
                 for (int i = 0; i < fN.Length && i < fC.Length; i++)
                 {
                     if (fC[i].Length == 0) continue;
@@ -357,12 +366,9 @@ namespace BaseCode6
                     {
                         problem = label + " is longer than " + maxLength + " characters.";
                     }
-                    else if (value.Length > 0 && fT[i] == mData.FLDTYPE_DATE)
+                    else if (value.Length > 0 && fT[i] == mData.FLDTYPE_DATE && !DateTime.TryParse(value, out _))
                     {
-                        if (DateTime.TryParse(value, out DateTime dateValue))
-                            dRow[fN[i]] = dateValue.ToString("yyyy-MM-dd");
-                        else
-                            problem = label + " is not a date.";
+                        problem = label + " is not a date.";
                     }
                 }
             }
