@@ -1,0 +1,152 @@
+using System;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using BaseCode6;
+using Xunit;
+
+namespace Planner.Tests
+{
+    public class PrintingTests
+    {
+        private static DataGridView Grid(int rows, params string[] columns)
+        {
+            var grid = new DataGridView { AllowUserToAddRows = false, Width = 400, Height = 200 };
+            foreach (string col in columns) grid.Columns.Add(col, col);
+            for (int r = 1; r <= rows; r++)
+                grid.Rows.Add(columns.Select(c => (object)(c + " " + r)).ToArray());
+            return grid;
+        }
+
+        /// <summary>
+        /// The text of the first PDF that the printer writes after the time given and that holds
+        /// the text looked for; "" when none comes within thirty seconds.
+        /// </summary>
+        private static string PrintedPdf(DateTime after, string lookFor)
+        {
+            string[] folders = { Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF"), "/var/spool/cups-pdf/ANONYMOUS" };
+            DateTime until = DateTime.Now.AddSeconds(30);
+            while (DateTime.Now < until)
+            {
+                foreach (string pdf in folders.Where(Directory.Exists).SelectMany(f => Directory.GetFiles(f, "*.pdf")))
+                {
+                    if (File.GetLastWriteTime(pdf) < after.AddSeconds(-1)) continue;
+                    var run = Process.Start(new ProcessStartInfo("pdftotext", "-layout \"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
+                    string text = run.StandardOutput.ReadToEnd();
+                    run.WaitForExit();
+                    if (text.Contains(lookFor)) return text;
+                }
+                Thread.Sleep(500);
+            }
+            return "";
+        }
+
+        private static void NothingLogged()
+        {
+            Assert.False(File.Exists(gLogs.LogFile), File.Exists(gLogs.LogFile) ? File.ReadAllText(gLogs.LogFile) : "");
+        }
+
+        [Fact]
+        public void GridIsSetUpPreviewedAndPrintedAndLandscapeIsKeptForNextTime()
+        {
+            Fresh.Settings();
+            DataGridView grid = Grid(3, "Task", "Hours");
+            string title = "Task_List";
+            int previewPages = 0, pages = 0;
+            Ui.WhenOpen<dlgPrintSched>(dlg =>
+            {
+                gPrintSched.dbViewGrid.PrintPage += (s, e) => pages++;
+                dlg.rdoLandscape.Checked = true;
+                dlg.btnOK.PerformClick();
+            });
+            Ui.WhenOpen<dlgPrintPreview>(pv =>
+            {
+                Ui.Pump(500);
+                previewPages = pages;
+                pv.btnPrint.PerformClick();
+                pv.btnClose.PerformClick();
+            });
+            DateTime started = DateTime.Now;
+
+            gPrintSched.PrintDataGridViewAsDisplayed(ref grid, ref title, true);
+
+            Assert.True(previewPages > 0);
+            Assert.True(pages > previewPages);
+            Assert.Contains("Task List", PrintedPdf(started, "Task List"));
+            NothingLogged();
+
+            string orientation = "";
+            Ui.WhenOpen<dlgPrintSched>(dlg => { orientation = dlg.Orientation; dlg.btnCancel.PerformClick(); });
+            gPrintSched.PrintDataGridViewAsDisplayed(ref grid, ref title, true);
+            Assert.Equal("1", orientation);
+        }
+
+        [Fact]
+        public void LabelsArePreviewed()
+        {
+            Fresh.Settings();
+            var labels = new cPrintLabels(Grid(4, "Name", "Street", "City")) { LabelColumns = 3 };
+            int pages = 0;
+            labels.PrintPage += (s, e) => pages++;
+            Ui.WhenOpen<dlgPrintPreview>(pv => { Ui.Pump(500); pv.btnClose.PerformClick(); });
+
+            labels.PrintPreview();
+
+            Assert.Equal(1, pages);
+            NothingLogged();
+        }
+
+        private static DataTable Tasks()
+        {
+            var tbl = new DataTable();
+            foreach (string col in new[] { "KeyID", "Task_Subject", "Task_Estimated_Hours", "Task_Start_Date", "Projects_ID" })
+                tbl.Columns.Add(col, col == "Task_Estimated_Hours" ? typeof(double) : typeof(string));
+            tbl.Rows.Add("k1", "Book the hall", 1234.5, "2024-03-05", "Spring Fair");
+            tbl.Rows.Add("k2", "Print the tickets", 2, "2024-03-07", "Spring Fair");
+            return tbl;
+        }
+
+        private const string NAMES = "KeyID|Task_Subject|Task_Estimated_Hours|Task_Start_Date|Projects_ID|Not_In_Table";
+        private const string TYPES = "VARCHAR|VARCHAR|NUMERIC|DATETIME|VARCHAR|VARCHAR";
+        private const string FORMATS = "sys||n2|d|nogrid|";
+
+        [Fact]
+        public void TextReportHoldsTitleHeadingAndFormattedRowsAndIsPrinted()
+        {
+            Fresh.Settings();
+            DataTable tbl = Tasks();
+            string[] lines = gText.ConvertDataToText(ref tbl, NAMES, TYPES, FORMATS, 9f, 0, "Task Report").Split(new[] { "\r\n" }, StringSplitOptions.None);
+
+            Assert.Equal("Task Report", lines[0]);
+            Assert.Equal(new[] { "Task Subject", "Task Estimated Hours", "Task Start Date" }, lines[2].Split(new[] { "  " }, StringSplitOptions.RemoveEmptyEntries).Select(h => h.Trim()));
+            Assert.Equal(new[] { "Book the hall", 1234.5.ToString("n2"), new DateTime(2024, 3, 5).ToString("d") }, lines[4].Split(new[] { "  " }, StringSplitOptions.RemoveEmptyEntries).Select(h => h.Trim()));
+            Assert.Equal(new[] { "Print the tickets", 2.0.ToString("n2"), new DateTime(2024, 3, 7).ToString("d") }, lines[5].Split(new[] { "  " }, StringSplitOptions.RemoveEmptyEntries).Select(h => h.Trim()));
+            Assert.Equal("", lines[6]);
+
+            Ui.WhenOpen<dlgPrintPreview>(pv => { Ui.Pump(500); pv.btnPrint.PerformClick(); pv.btnClose.PerformClick(); });
+            DateTime started = DateTime.Now;
+            gPrintText.PrintSimpleTextReport(ref tbl, "Project_Items", "", NAMES, TYPES, FORMATS, "Task Report");
+
+            string printed = PrintedPdf(started, "Task Report");
+            Assert.Contains("Book the hall", printed);
+            Assert.Contains(1234.5.ToString("n2"), printed);
+            NothingLogged();
+        }
+
+        [Fact]
+        public void LongColumnsAreCutToThePageWidthWhichIsWiderInLandscape()
+        {
+            DataTable tbl = Tasks();
+            tbl.Rows[0]["Task_Subject"] = new string('x', 300);
+            int Widest(int orientation) => gText.ConvertDataToText(ref tbl, NAMES, TYPES, FORMATS, 9f, orientation, "T")
+                .Split(new[] { "\r\n" }, StringSplitOptions.None).Max(l => l.Length);
+
+            // 7.25 and 10 inches of 9 pt characters 5.4 pt wide.
+            Assert.Equal(96, Widest(0));
+            Assert.Equal(133, Widest(1));
+        }
+    }
+}
