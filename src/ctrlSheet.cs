@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace BaseCode6
@@ -19,6 +20,7 @@ namespace BaseCode6
         internal ToolStripButton btnNew = new ToolStripButton("New");
         internal ToolStripButton btnEdit = new ToolStripButton("Edit");
         internal ToolStripButton btnDelete = new ToolStripButton("Delete");
+        internal ToolStripDropDownButton btnPrint = new ToolStripDropDownButton("Print") { Name = "btnPrint" };
 
         internal objTbl _tableObject = null;
         internal string _parentKeyID = "";
@@ -28,7 +30,10 @@ namespace BaseCode6
 
         public ctrlSheet()
         {
-            tlsSheet.Items.AddRange(new ToolStripItem[] { btnNew, btnEdit, btnDelete });
+            tlsSheet.Items.AddRange(new ToolStripItem[] { btnNew, btnEdit, btnDelete, btnPrint });
+            btnPrint.DropDownItems.Add("Grid", null, (s, e) => PrintGrid());
+            btnPrint.DropDownItems.Add("Labels", null, (s, e) => PrintLabels());
+            btnPrint.DropDownItems.Add("Text Report", null, (s, e) => PrintTextReport());
             Controls.Add(grdSheet);
             Controls.Add(tlsSheet);
             btnNew.Click += (s, e) => EditRecord(true, false);
@@ -105,6 +110,41 @@ namespace BaseCode6
         {
             DataGridViewRow row = grdSheet.CurrentRow;
             return row == null ? "" : row.Cells[mData.FLD_KEYID].Value.ToString();
+        }
+
+        private void PrintGrid()
+        {
+            DataGridView grid = grdSheet;
+            string title = _tableObject._formTitle;
+            gPrintSched.PrintDataGridViewAsDisplayed(ref grid, ref title, true);
+        }
+
+        /// <summary>
+        /// One label a row, from the design's label template, as many to a line as the labels
+        /// go across the page.
+        /// </summary>
+        private void PrintLabels()
+        {
+            using (var labelGrid = new DataGridView { AllowUserToAddRows = false })
+            {
+                var labels = new cPrintLabels(labelGrid);
+                for (int col = 0; col < labels.LabelColumns; col++) labelGrid.Columns.Add("Label" + col, "");
+
+                var rows = (DataTable)grdSheet.DataSource;
+                for (int i = 0; i < rows.Rows.Count; i++)
+                {
+                    if (i % labels.LabelColumns == 0) labelGrid.Rows.Add(new string[labels.LabelColumns].Select(cell => "").ToArray());
+                    labelGrid.Rows[i / labels.LabelColumns].Cells[i % labels.LabelColumns].Value = gBase.FillFields(rows.Rows[i], _tableObject._defLabelTemplate, false);
+                }
+                labels.PrintPreview();
+            }
+        }
+
+        private void PrintTextReport()
+        {
+            var rows = (DataTable)grdSheet.DataSource;
+            gPrintText.PrintSimpleTextReport(ref rows, _tableObject._tableName, _tableObject._defLabelTemplate, _tableObject._fldNames, _tableObject._fldTypes,
+                _tableObject._fldFormats, _tableObject._formTitle);
         }
 
         private void EditRecord(bool isNewRecord, bool isDeletedRecord)

@@ -426,7 +426,7 @@ namespace BaseCode6
         /// Replaces each [Field] mark with the row's value; for SQL the quotes are doubled, and an
         /// empty value becomes emptyAs.
         /// </summary>
-        private static string FillFields(DataRow dRow, string template, bool forSql, string emptyAs = "")
+        internal static string FillFields(DataRow dRow, string template, bool forSql, string emptyAs = "")
         {
             foreach (DataColumn col in dRow.Table.Columns)
             {

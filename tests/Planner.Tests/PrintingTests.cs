@@ -12,15 +12,6 @@ namespace Planner.Tests
 {
     public class PrintingTests
     {
-        private static DataGridView Grid(int rows, params string[] columns)
-        {
-            var grid = new DataGridView { AllowUserToAddRows = false, Width = 400, Height = 200 };
-            foreach (string col in columns) grid.Columns.Add(col, col);
-            for (int r = 1; r <= rows; r++)
-                grid.Rows.Add(columns.Select(c => (object)(c + " " + r)).ToArray());
-            return grid;
-        }
-
         /// <summary>
         /// The text of the first PDF that the printer writes after the time given and that holds
         /// the text looked for; "" when none comes within thirty seconds.
@@ -49,12 +40,33 @@ namespace Planner.Tests
             Assert.False(File.Exists(gLogs.LogFile), File.Exists(gLogs.LogFile) ? File.ReadAllText(gLogs.LogFile) : "");
         }
 
+        /// <summary>
+        /// The Sales Tax Rates worksheet, opened from Data Utilities, with three rates.
+        /// </summary>
+        private static dlgWorksheet RatesWorksheet()
+        {
+            Fresh.Database();
+            objTbl rates = gBase.OpenTableObject("Sales_Tax_Rates");
+            foreach (string region in new[] { "Alberta", "Manitoba", "Ontario" })
+            {
+                DataRow rate = rates.NewDataRow("", "");
+                rate["Region"] = region;
+                rate["Tax_Rate"] = 5.0;
+                Assert.True(rates.SaveDataRow(ref rate, true, false));
+            }
+            new baseMain().mnuDBUtils.Items.Cast<ToolStripItem>().First(i => i.Text == "Sales Tax Rates").PerformClick();
+            return Application.OpenForms.OfType<dlgWorksheet>().Last();
+        }
+
+        private static void PrintFromSheet(dlgWorksheet ws, string menuText)
+        {
+            ws.sheet.btnPrint.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == menuText).PerformClick();
+        }
+
         [Fact]
         public void GridIsSetUpPreviewedAndPrintedAndLandscapeIsKeptForNextTime()
         {
-            Fresh.Settings();
-            DataGridView grid = Grid(3, "Task", "Hours");
-            string title = "Task_List";
+            dlgWorksheet ws = RatesWorksheet();
             int previewPages = 0, pages = 0;
             Ui.WhenOpen<dlgPrintSched>(dlg =>
             {
@@ -71,31 +83,37 @@ namespace Planner.Tests
             });
             DateTime started = DateTime.Now;
 
-            gPrintSched.PrintDataGridViewAsDisplayed(ref grid, ref title, true);
+            PrintFromSheet(ws, "Grid");
 
+            Assert.Equal(3, gPrintSched.dbViewGrid.DataGridView.Rows.Count);
             Assert.True(previewPages > 0);
             Assert.True(pages > previewPages);
-            Assert.Contains("Task List", PrintedPdf(started, "Task List"));
+            Assert.Contains("Sales Tax Rates", PrintedPdf(started, "Sales Tax Rates"));
             NothingLogged();
 
             string orientation = "";
             Ui.WhenOpen<dlgPrintSched>(dlg => { orientation = dlg.Orientation; dlg.btnCancel.PerformClick(); });
-            gPrintSched.PrintDataGridViewAsDisplayed(ref grid, ref title, true);
+            PrintFromSheet(ws, "Grid");
+            ws.Close();
             Assert.Equal("1", orientation);
         }
 
         [Fact]
-        public void LabelsArePreviewed()
+        public void LabelsArePreviewedOneARowThreeAcross()
         {
-            Fresh.Settings();
-            var labels = new cPrintLabels(Grid(4, "Name", "Street", "City")) { LabelColumns = 3 };
-            int pages = 0;
-            labels.PrintPage += (s, e) => pages++;
-            Ui.WhenOpen<dlgPrintPreview>(pv => { Ui.Pump(500); pv.btnClose.PerformClick(); });
+            dlgWorksheet ws = RatesWorksheet();
+            string[] firstLine = null;
+            Ui.WhenOpen<dlgPrintPreview>(pv =>
+            {
+                var labels = (cPrintLabels)pv.Document;
+                pv.btnClose.PerformClick();
+                firstLine = labels.DataGridView.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => c.Value.ToString()).ToArray();
+            });
 
-            labels.PrintPreview();
+            PrintFromSheet(ws, "Labels");
+            ws.Close();
 
-            Assert.Equal(1, pages);
+            Assert.Equal(new[] { "Alberta", "Manitoba", "Ontario" }, firstLine);
             NothingLogged();
         }
 
