@@ -124,6 +124,9 @@ namespace BaseCode6
         {
             DataRow dRow = _dataRow;
             if (!cFlds.ReadDataRow(ref dRow, true) || !_tableObject.SaveDataRow(ref dRow, _isNewRecord, true)) return false;
+            // The lists offer the values used, the one just saved among them.
+            ctrlFlds form = cFlds;
+            _tableObject.FillLists(ref form);
             string navigatorValue = dRow[_tableObject._navigatorFld].ToString();
             cNav.LoadNav(navigatorValue);
             if (cNav.lstNav.SelectedItem == null) ShowRow(dRow, false);
