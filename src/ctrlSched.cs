@@ -1,11 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace BaseCode6
 {
     /// <summary>
-    /// The project schedule: one row a task, coloured by status.
+    /// The project schedule: one row a task (project, item number, subject, start, end, status),
+    /// coloured by its status. An editor changes start, end and status in place, and adds and
+    /// edits tasks through the host; the host loads and saves the rows through the events.
     /// </summary>
     internal class ctrlSched : UserControl
     {
@@ -23,19 +27,179 @@ namespace BaseCode6
         internal event RequestViewReadOnlyFormEventHandler _RequestViewReadOnlyForm;
         internal event RequestShowColorDialogEventHandler _RequestShowColorDialog;
 
-        internal bool InitializeControl(bool isEditor, string tableName, string userFilter, string subjectFld, string navigatorFld, string startFld, string endFld, string statusFld, string itemNoFld, string parentKeyFld, string parentNavFld)
+        internal ToolStrip tlsSched = new ToolStrip { Name = "tlsSched", GripStyle = ToolStripGripStyle.Hidden };
+        internal ToolStripButton btnNew = new ToolStripButton("New Task");
+        internal ToolStripButton btnEdit = new ToolStripButton("Edit");
+        internal ToolStripButton btnView = new ToolStripButton("View");
+        internal ToolStripButton btnColors = new ToolStripButton("Colours");
+        internal ToolStripButton btnPrint = new ToolStripButton("Print");
+        internal ToolStripButton btnClose = new ToolStripButton("Close");
+        internal DataGridView grdSched = new DataGridView
         {
-            gLogs.WriteErrorLog("The schedule is not there yet.", tableName);
-            return false;
+            Name = "grdSched", Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false, AutoGenerateColumns = false,
+            SelectionMode = DataGridViewSelectionMode.CellSelect, MultiSelect = false, RowHeadersVisible = false
+        };
+
+        private DataTable _schedTable = null;
+        private bool _isEditor = false;
+        private bool _hasChanges = false;
+        private string _keyFld = mData.FLD_KEYID;
+        private string _navigatorFld, _startFld, _endFld, _statusFld, _parentKeyFld, _parentNavFld;
+        private Dictionary<string, Color> _statusColors = new Dictionary<string, Color>();
+        private Dictionary<string, string> _statusLabels = new Dictionary<string, string>();
+
+        public ctrlSched()
+        {
+            tlsSched.Items.AddRange(new ToolStripItem[] { btnNew, btnEdit, btnView, new ToolStripSeparator(), btnColors, btnPrint, new ToolStripSeparator(), btnClose });
+            Controls.Add(grdSched);
+            Controls.Add(tlsSched);
+            btnNew.Click += (s, e) => AddEditTask(true);
+            btnEdit.Click += (s, e) => AddEditTask(false);
+            btnView.Click += (s, e) => { DataRow row = SelectedRow(); if (row != null) _RequestViewReadOnlyForm?.Invoke(row[_keyFld].ToString(), row[_navigatorFld].ToString()); };
+            btnColors.Click += (s, e) => _RequestShowColorDialog?.Invoke(_isEditor);
+            btnPrint.Click += (s, e) => { DataGridView grid = grdSched; string title = "Project Schedule"; gPrintSched.PrintDataGridViewAsDisplayed(ref grid, ref title, true); };
+            btnClose.Click += (s, e) => _ClosePage?.Invoke(ref _schedTable, _hasChanges);
+            grdSched.CellEndEdit += (s, e) => SaveCell(e.RowIndex, e.ColumnIndex);
+            grdSched.DataBindingComplete += (s, e) => ColorRows();
         }
 
+        internal bool InitializeControl(bool isEditor, string tableName, string userFilter, string subjectFld, string navigatorFld, string startFld, string endFld, string statusFld, string itemNoFld, string parentKeyFld, string parentNavFld)
+        {
+            try
+            {
+                _isEditor = isEditor;
+                _navigatorFld = navigatorFld;
+                _startFld = startFld;
+                _endFld = endFld;
+                _statusFld = statusFld;
+                _parentKeyFld = parentKeyFld;
+                _parentNavFld = parentNavFld;
+
+                AddColumn(parentNavFld, "Project", true);
+                AddColumn(itemNoFld, "Item", true);
+                AddColumn(subjectFld, "Subject", true);
+                AddColumn(startFld, "Start", false);
+                AddColumn(endFld, "End", false);
+                AddColumn(statusFld, "Status", false);
+
+                // One who is no editor only looks.
+                btnNew.Visible = isEditor;
+                btnEdit.Visible = isEditor;
+                grdSched.ReadOnly = !isEditor;
+                return LoadData();
+            }
+            catch (Exception ex)
+            {
+                gLogs.WriteToLog(ref ex, true);
+                return false;
+            }
+        }
+
+        private void AddColumn(string fieldName, string header, bool readOnly)
+        {
+            grdSched.Columns.Add(new DataGridViewTextBoxColumn { Name = fieldName, DataPropertyName = fieldName, HeaderText = header, ReadOnly = readOnly, AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells });
+        }
+
+        private bool LoadData()
+        {
+            DataTable dtTbl = null;
+            _RequestLoadData?.Invoke(ref dtTbl);
+            if (dtTbl == null) return false;
+            _schedTable = dtTbl;
+            grdSched.DataSource = dtTbl;
+            return true;
+        }
+
+        /// <summary>
+        /// The colours are "value=ARGB" and the labels "value=label", each a pipe list.
+        /// </summary>
         internal void SetColorParameters(string colorField, string colorValues, string colorLabels)
         {
-            gLogs.WriteErrorLog("SetColorParameters is not there yet.", colorField);
+            _statusColors.Clear();
+            _statusLabels.Clear();
+            foreach (string pair in colorValues.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                int at = pair.LastIndexOf('=');
+                if (at > 0 && int.TryParse(pair.Substring(at + 1), out int argb)) _statusColors[pair.Substring(0, at)] = Color.FromArgb(argb);
+            }
+            foreach (string pair in colorLabels.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                int at = pair.IndexOf('=');
+                if (at > 0) _statusLabels[pair.Substring(0, at)] = pair.Substring(at + 1);
+            }
+            ColorRows();
+        }
+
+        private void ColorRows()
+        {
+            foreach (DataGridViewRow row in grdSched.Rows)
+            {
+                string status = Convert.ToString(row.Cells[_statusFld].Value);
+                row.DefaultCellStyle.BackColor = _statusColors.TryGetValue(status, out Color back) ? back : Color.Empty;
+                row.Cells[_statusFld].ToolTipText = _statusLabels.TryGetValue(status, out string label) ? label : "";
+            }
+        }
+
+        private DataRow SelectedRow()
+        {
+            return grdSched.CurrentRow == null ? null : ((DataRowView)grdSched.CurrentRow.DataBoundItem).Row;
+        }
+
+        /// <summary>
+        /// A changed start, end or status is saved through the host at once; a date that is not
+        /// one is put back.
+        /// </summary>
+        private void SaveCell(int rowIndex, int columnIndex)
+        {
+            var rowView = (DataRowView)grdSched.Rows[rowIndex].DataBoundItem;
+            rowView.EndEdit();
+            DataRow dRow = rowView.Row;
+            string fieldName = grdSched.Columns[columnIndex].DataPropertyName;
+            if (dRow.RowState == DataRowState.Unchanged) return;
+
+            if (fieldName != _statusFld)
+            {
+                if (!DateTime.TryParse(dRow[fieldName].ToString(), out DateTime day))
+                {
+                    MessageBox.Show("Please enter a date.", "Project Schedule");
+                    dRow.RejectChanges();
+                    return;
+                }
+                dRow[fieldName] = day.ToString("yyyy-MM-dd");
+            }
+
+            bool saved = false;
+            _RequestSaveDataRow?.Invoke(ref saved, ref dRow, false, true);
+            if (saved)
+            {
+                dRow.AcceptChanges();
+                _hasChanges = true;
+                ColorRows();
+            }
+            else
+            {
+                dRow.RejectChanges();
+            }
+        }
+
+        private void AddEditTask(bool isNewRecord)
+        {
+            DataRow dRow = SelectedRow();
+            if (!isNewRecord && dRow == null) return;
+            bool saved = false;
+            _RequestAddEditRecord?.Invoke(ref saved, isNewRecord ? "" : dRow[_keyFld].ToString(), isNewRecord, false, false,
+                dRow == null ? "" : dRow[_parentKeyFld].ToString(), dRow == null ? "" : dRow[_parentNavFld].ToString());
+            if (saved)
+            {
+                _hasChanges = true;
+                LoadData();
+            }
         }
 
         internal void CloseControl()
         {
+            grdSched.DataSource = null;
+            _schedTable = null;
         }
     }
 }

@@ -513,21 +513,51 @@ namespace BaseCode6
 
         /// <summary>
         /// Reloads the open page's sheet of that child table with the rows of the where clause, in
-        /// which @p0 stands for the parent key.
+        /// which @p0 stands for the parent key. The child rows changed outside the page's forms, so
+        /// the parent record computes its totals again.
         /// </summary>
         internal static void ChildLoadWorksheet(string childTable, string whereClause, string parentKeyID, bool forceReload)
         {
-            if (!_childSheets.TryGetValue(childTable, out ctrlSheet sheet)) return;
+            if (!LoadChildSheet(childTable, whereClause, parentKeyID)) return;
+            objTbl parent = ReferenceToTableObject(ReferenceToTableObject(childTable)?._parentTable ?? "");
+            parent?.ParentChildRecordSaved(childTable, parentKeyID);
+        }
+
+        /// <summary>
+        /// Loads the open page's sheet of that child table; false when no page shows it.
+        /// </summary>
+        internal static bool LoadChildSheet(string childTable, string whereClause, string parentKeyID)
+        {
+            if (!_childSheets.TryGetValue(childTable, out ctrlSheet sheet)) return false;
             sheet._parentKeyID = parentKeyID;
             if (whereClause.Contains("@p0"))
                 sheet.LoadSheet(whereClause, parentKeyID);
             else
                 sheet.LoadSheet(whereClause);
+            return true;
         }
 
+        /// <summary>
+        /// A colour chooser for a field, opened on the field's colour; the chosen one goes into the
+        /// field as its HTML name (such as "Red" or "#1E90FF").
+        /// </summary>
         internal static void ShowColorDialog(ctrlFlds cFlds, string fieldName, string fieldValue)
         {
-            gLogs.WriteErrorLog("ShowColorDialog is not there yet.", fieldName);
+            try
+            {
+                using (var dlg = new System.Windows.Forms.ColorDialog())
+                {
+                    if (fieldValue.Length > 0) dlg.Color = System.Drawing.ColorTranslator.FromHtml(fieldValue);
+                    if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                    {
+                        cFlds.SetFieldValue(System.Drawing.ColorTranslator.ToHtml(dlg.Color), fieldName, "");
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                gLogs.WriteToLog(ref ex, true);
+            }
         }
 
         #endregion

@@ -395,7 +395,7 @@ namespace BaseCode6
                 bool wasInitialized = false;
                 if (!gBase.IsObjectInitialized(ref wasInitialized, childTable)) continue;
                 string childKeyFld = gBase.ReferenceToTableObject(childTable)._parentKeyFld;
-                gBase.ChildLoadWorksheet(childTable, "[" + childKeyFld + "] = @p0", parentKeyID, forceReload);
+                gBase.LoadChildSheet(childTable, "[" + childKeyFld + "] = @p0", parentKeyID);
             }
         }
 

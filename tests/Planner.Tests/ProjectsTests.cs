@@ -22,7 +22,7 @@ namespace Planner.Tests
         /// <summary>
         /// The Projects page with one saved project of the contact "Lee, Ann".
         /// </summary>
-        private static dlgTablePage PageWithProject(out fMain main)
+        internal static dlgTablePage PageWithProject(out fMain main)
         {
             Fresh.Database();
             Assert.True(gApp.AddContact("", "Ann", "Lee", "", "", "", "", "", "", "", "", "Customer"));
@@ -35,7 +35,7 @@ namespace Planner.Tests
             return page;
         }
 
-        private static void AddTask(ctrlSheet tasks, string start, string end, string estimated, string actual)
+        internal static void AddTask(ctrlSheet tasks, string start, string end, string estimated, string actual)
         {
             Ui.WhenOpen<dlgRecord>(dlg =>
             {
@@ -46,7 +46,7 @@ namespace Planner.Tests
                 }
                 dlg.btnSave.PerformClick();
             });
-            tasks.btnNew.PerformClick();
+            tasks?.btnNew.PerformClick();
         }
 
         [Fact]
