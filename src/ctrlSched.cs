@@ -37,7 +37,7 @@ namespace BaseCode6
         internal DataGridView grdSched = new DataGridView
         {
             Name = "grdSched", Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false, AutoGenerateColumns = false,
-            SelectionMode = DataGridViewSelectionMode.CellSelect, MultiSelect = false, RowHeadersVisible = false
+            SelectionMode = DataGridViewSelectionMode.CellSelect, MultiSelect = false, RowHeadersVisible = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill
         };
 
         private DataTable _schedTable = null;
@@ -97,7 +97,7 @@ namespace BaseCode6
 
         private void AddColumn(string fieldName, string header, bool readOnly)
         {
-            grdSched.Columns.Add(new DataGridViewTextBoxColumn { Name = fieldName, DataPropertyName = fieldName, HeaderText = header, ReadOnly = readOnly, AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells });
+            grdSched.Columns.Add(new DataGridViewTextBoxColumn { Name = fieldName, DataPropertyName = fieldName, HeaderText = header, ReadOnly = readOnly });
         }
 
         private bool LoadData()
@@ -138,6 +138,7 @@ namespace BaseCode6
                 row.DefaultCellStyle.BackColor = _statusColors.TryGetValue(status, out Color back) ? back : Color.Empty;
                 row.Cells[_statusFld].ToolTipText = _statusLabels.TryGetValue(status, out string label) ? label : "";
             }
+            grdSched.Invalidate();
         }
 
         private DataRow SelectedRow()
