@@ -618,7 +618,7 @@ namespace BaseCode6
                                     {
                                         // a tall listbox
                                         writeFldTop = _defaultHt * 9;
-                                        AddListBox(fN[i], writeFldTop, ctrlWidth, curTop, maxWidth, helpOrder, fB[i], thisControlIsWide, false, false, true, false, false);
+                                        AddListBox(fN[i], writeFldTop, ctrlWidth, curTop, maxWidth, helpOrder, fB[i], false, false, false, true, thisControlIsWide, false);
                                         break;
                                     }
 

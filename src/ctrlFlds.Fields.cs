@@ -149,8 +149,8 @@ namespace BaseCode6
                 Control ctrl = FindMyControl(fldName);
                 if (listItems == null || !(ctrl is ComboBox || ctrl is ListBox)) return;
 
-                // The text shown stays as it was; only the choices are replaced.
-                string current = ctrl.Text;
+                // The value shown stays as it was; only the choices are replaced.
+                string current = GetFieldValue(fldName);
                 IList items = ctrl is ComboBox ? (IList)((ComboBox)ctrl).Items : ((ListBox)ctrl).Items;
                 bool wasLoading = _isLoadingRow;
                 _isLoadingRow = true;
@@ -161,7 +161,7 @@ namespace BaseCode6
                     if (noDuplicates && items.Contains(item.ToString())) continue;
                     items.Add(item.ToString());
                 }
-                if (ctrl is ComboBox) ctrl.Text = current;
+                SetFieldValue(current, fldName, "");
                 _isLoadingRow = wasLoading;
             }
             catch (Exception ex)
@@ -171,12 +171,17 @@ namespace BaseCode6
         }
 
         /// <summary>
-        /// The field's value as text: a check box gives "Yes" or "No".
+        /// The field's value as text: a check box gives "Yes" or "No"; a list the pipe list of its
+        /// ticked or selected items; a rich text box its RTF, so the formatting is kept. A link or
+        /// attachment list gives its pipe list as its text.
         /// </summary>
         internal string GetFieldValue(string fldName)
         {
             Control ctrl = FindMyControl(fldName);
             if (ctrl is CheckBox) return ((CheckBox)ctrl).Checked ? "Yes" : "No";
+            if (ctrl is ListBox) return ListBoxValue((ListBox)ctrl);
+            // An empty box still has RTF; it counts as empty.
+            if (ctrl is RichTextBox) return ((RichTextBox)ctrl).TextLength == 0 ? "" : ((RichTextBox)ctrl).Rtf;
             if (ctrl is PictureBox || ctrl == null) return "";
             return ctrl.Text;
         }
@@ -195,6 +200,14 @@ namespace BaseCode6
             else if (ctrl is TextBox)
             {
                 ctrl.Text = FormatFieldText(fieldValue, ctrl.AccessibleDescription);
+            }
+            else if (ctrl is ListBox)
+            {
+                ShowListBoxValue((ListBox)ctrl, fieldValue);
+            }
+            else if (ctrl is RichTextBox)
+            {
+                SetRichText((RichTextBox)ctrl, fieldValue);
             }
             else if (ctrl != null && !(ctrl is PictureBox))
             {
@@ -297,6 +310,69 @@ namespace BaseCode6
                     return DateTime.TryParse(text, out DateTime day) ? day.ToString("d") : text;
                 default:
                     return text;
+            }
+        }
+
+        /// <summary>
+        /// A checked list's value is its ticked items, a display-only list's all its items, any
+        /// other list's its selected items.
+        /// </summary>
+        private static string ListBoxValue(ListBox lst)
+        {
+            IEnumerable items = lst is CheckedListBox ? ((CheckedListBox)lst).CheckedItems
+                : lst.SelectionMode == SelectionMode.None ? (IEnumerable)lst.Items : lst.SelectedItems;
+            var values = new List<string>();
+            foreach (object item in items) values.Add(item.ToString());
+            return string.Join("|", values);
+        }
+
+        /// <summary>
+        /// Ticks or selects the items of the pipe list; a display-only list shows just them. A value
+        /// that is not among the choices is added, so that saving the row again keeps it.
+        /// </summary>
+        private static void ShowListBoxValue(ListBox lst, string fieldValue)
+        {
+            var chk = lst as CheckedListBox;
+            if (chk != null)
+                foreach (int idx in new ArrayList(chk.CheckedIndices)) chk.SetItemChecked(idx, false);
+            else if (lst.SelectionMode == SelectionMode.None)
+                lst.Items.Clear();
+            else
+                lst.ClearSelected();
+
+            foreach (string item in fieldValue.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                int idx = lst.Items.IndexOf(item);
+                if (idx < 0) idx = lst.Items.Add(item);
+                if (chk != null) chk.SetItemChecked(idx, true);
+                else if (lst.SelectionMode != SelectionMode.None) lst.SetSelected(idx, true);
+            }
+        }
+
+        /// <summary>
+        /// Shows RTF (plain text as it is). Mono reads the closing paragraph mark of RTF as one more
+        /// line end, so a row saved and loaded again would gain an empty line each time; that line
+        /// end is taken off.
+        /// </summary>
+        internal static void SetRichText(RichTextBox rt, string rtfText)
+        {
+            if (!rtfText.StartsWith(@"{\rtf"))
+            {
+                rt.Text = rtfText;
+                return;
+            }
+            // Mono puts all the text in the box's own font when the box gets its window, which
+            // would undo the formatting of a row loaded before the form is shown; so the window is
+            // made first.
+            if (!rt.IsHandleCreated)
+            {
+                IntPtr handle = rt.Handle;
+            }
+            rt.Rtf = rtfText;
+            if (rt.Text.EndsWith("\n"))
+            {
+                rt.Select(rt.TextLength - 1, 1);
+                rt.SelectedText = "";
             }
         }
 
@@ -620,64 +696,309 @@ namespace BaseCode6
 
         #endregion
 
+        #region "Text, password and rich text handlers"
+
         private void ButtonBrowse(object sender, EventArgs e)
         {
-            gLogs.WriteErrorLog("ButtonBrowse is not there yet.", "");
+            try
+            {
+                Control ctrl = FindMyControl(FieldNameOf(sender, "btnBrowse"));
+                if (ctrl == null) return;
+                using (var dlg = new OpenFileDialog { Title = "Choose a File", CheckFileExists = true })
+                {
+                    if (dlg.ShowDialog(this) == DialogResult.OK) ctrl.Text = dlg.FileName;
+                }
+            }
+            catch (Exception ex)
+            {
+                gLogs.WriteToLog(ref ex, true);
+            }
         }
 
         private void ButtonTogglePasswordChar(object sender, EventArgs e)
         {
-            gLogs.WriteErrorLog("ButtonTogglePasswordChar is not there yet.", "");
+            var tb = FindMyControl(FieldNameOf(sender, "btnPwd")) as TextBox;
+            if (tb == null) return;
+            tb.PasswordChar = tb.PasswordChar == '*' ? '\0' : '*';
         }
 
+        /// <summary>
+        /// A multi-line box shows its text whatever its password character, and AddTextBox makes
+        /// every box multi-line; so the password box is made single-line once it holds text.
+        /// </summary>
         private void PasswordFieldTextChanged(object sender, EventArgs e)
         {
-            gLogs.WriteErrorLog("PasswordFieldTextChanged is not there yet.", "");
+            var tb = (TextBox)sender;
+            if (tb.Multiline && tb.TextLength > 0) tb.Multiline = false;
         }
 
         private void ButtonPasswordCopyFieldText(object sender, EventArgs e)
         {
-            gLogs.WriteErrorLog("ButtonPasswordCopyFieldText is not there yet.", "");
+            try
+            {
+                string text = GetFieldValue(FieldNameOf(sender, "btnPwdC"));
+                if (text.Length > 0) Clipboard.SetText(text);
+            }
+            catch (Exception ex)
+            {
+                gLogs.WriteToLog(ref ex, true);
+            }
         }
 
         private void OpenRTFEditor(object sender, EventArgs e)
         {
-            gLogs.WriteErrorLog("OpenRTFEditor is not there yet.", "");
-        }
-
-        private void AttachmentImagePreview(object sender, EventArgs e)
-        {
-            gLogs.WriteErrorLog("AttachmentImagePreview is not there yet.", "");
-        }
-
-        private void AttachmentEnablePreviewButton(object sender, EventArgs e)
-        {
-            gLogs.WriteErrorLog("AttachmentEnablePreviewButton is not there yet.", "");
+            try
+            {
+                var rt = (RichTextBox)sender;
+                Control label = Panel1.Controls["lbl" + rt.Name];
+                string rtfText = dlgFieldEditor.EditRichText(rt.Rtf, label != null ? label.Text : rt.Name, rt.ReadOnly);
+                if (rtfText != null) SetRichText(rt, rtfText);
+            }
+            catch (Exception ex)
+            {
+                gLogs.WriteToLog(ref ex, true);
+            }
         }
 
         private void RichTextBoxCopyText(object sender, EventArgs e)
         {
-            gLogs.WriteErrorLog("RichTextBoxCopyText is not there yet.", "");
+            try
+            {
+                // The menu is named after its field (AddRichTextBox), which leads back to the box.
+                string fldName = ((ContextMenu)((MenuItem)sender).Parent).Name.Replace(" MENU", "").Trim();
+                var rt = FindMyControl(fldName) as RichTextBox;
+                if (rt != null && rt.TextLength > 0) Clipboard.SetText(rt.Text);
+            }
+            catch (Exception ex)
+            {
+                gLogs.WriteToLog(ref ex, true);
+            }
         }
 
+        #endregion
+
+        #region "Attachment preview"
+
+        private Form _previewForm = null;
+
+        /// <summary>
+        /// The path in the field when it names a picture file that exists; else "".
+        /// </summary>
+        private string PictureFileOf(string fldName)
+        {
+            string path = GetFieldValue(fldName).Trim();
+            string lower = path.ToLowerInvariant();
+            bool isPicture = Array.Exists(new[] { ".png", ".jpg", ".jpeg", ".gif", ".bmp" }, ext => lower.EndsWith(ext));
+            return isPicture && File.Exists(path) ? path : "";
+        }
+
+        /// <summary>
+        /// Shows in a small window the picture of the attachment's image field, else the attached
+        /// file when it is a picture. The preview button opens the window; a new file in the file
+        /// field refreshes it while it is open.
+        /// </summary>
+        private void AttachmentImagePreview(object sender, EventArgs e)
+        {
+            try
+            {
+                bool isOpen = _previewForm != null && !_previewForm.IsDisposed;
+                if (!(sender is Button) && !isOpen) return;
+
+                if (!isOpen)
+                {
+                    _previewForm = new Form { Name = "dlgPreview", Text = "Preview Image", ClientSize = new Size(320, 240), FormBorderStyle = FormBorderStyle.SizableToolWindow, ShowInTaskbar = false, StartPosition = FormStartPosition.CenterParent };
+                    _previewForm.Controls.Add(new PictureBox { Name = "picPreview", Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.Zoom });
+                    // Mono leaves an owned window open when its owner closes.
+                    Form preview = _previewForm;
+                    ParentForm.FormClosed += (s, ev) =>
+                    {
+                        if (!preview.IsDisposed) preview.Close();
+                    };
+                }
+
+                string picture = PictureFileOf(_attachFldImg);
+                if (picture.Length == 0) picture = PictureFileOf(_attachFldFile);
+                var pb = (PictureBox)_previewForm.Controls["picPreview"];
+                if (pb.Image != null) pb.Image.Dispose();
+                // Read from the bytes, so that the file is not held open.
+                pb.Image = picture.Length > 0 ? Image.FromStream(new MemoryStream(File.ReadAllBytes(picture))) : null;
+                if (!_previewForm.Visible) _previewForm.Show(ParentForm);
+            }
+            catch (Exception ex)
+            {
+                gLogs.WriteToLog(ref ex, true);
+            }
+        }
+
+        private void AttachmentEnablePreviewButton(object sender, EventArgs e)
+        {
+            if (_btnPreview != null) _btnPreview.Enabled = PictureFileOf(_attachFldImg).Length > 0;
+        }
+
+        #endregion
+
+        #region "Help, comment and list fields"
+
+        /// <summary>
+        /// A "?" button left of the field that shows its label and the heading of its section. The
+        /// form calls this twice for a -hlp field; the second call finds the button there.
+        /// </summary>
         private void AddHelpButton(string fldName, int leftPosition, int topPosition, int tabCtr)
         {
-            gLogs.WriteErrorLog("AddHelpButton is not there yet.", "");
+            try
+            {
+                if (Panel1.Controls.ContainsKey("btnHelp" + fldName)) return;
+                var btn = new Button { Name = "btnHelp" + fldName, Text = "?", Size = btnCustomFront.Size, TabIndex = tabCtr, Top = topPosition - 1, Anchor = AnchorStyles.Top | AnchorStyles.Left };
+                btn.Left = leftPosition - btn.Width - 2;
+                Panel1.Controls.Add(btn);
+                btn.Click += (s, e) =>
+                {
+                    int idx = _visFlds.IndexOf(fldName);
+                    string label = idx >= 0 && _visLbls[idx].Length > 0 ? _visLbls[idx] : fldName;
+                    string section = idx >= 0 ? _visSecs[idx] : "";
+                    // The section heading's style suffix ("-@...") and row marks ("#") are not shown.
+                    if (section.Contains("-@")) section = section.Substring(0, section.LastIndexOf("-@"));
+                    string help = label + (section.Length > 0 ? "\r\n\r\n" + section.Replace("#", " ").Trim() : "");
+                    MessageBox.Show(help, label, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                };
+            }
+            catch (Exception ex)
+            {
+                gLogs.WriteToLog(ref ex, true);
+            }
         }
 
+        /// <summary>
+        /// A button left of the field (left of its help button, when it has one) that adds a line
+        /// with today's date and the comment the user types to the field's text.
+        /// </summary>
         private void AddCommentButton(string fldName, int leftPosition, int topPosition, int tabCtr)
         {
-            gLogs.WriteErrorLog("AddCommentButton is not there yet.", "");
+            try
+            {
+                var btn = new Button { Name = "btnComment" + fldName, Text = "+", Size = btnCustomFront.Size, TabIndex = tabCtr, Top = topPosition - 1, Anchor = AnchorStyles.Top | AnchorStyles.Left };
+                Control help = Panel1.Controls["btnHelp" + fldName];
+                btn.Left = (help != null ? help.Left : leftPosition) - btn.Width - 2;
+                Panel1.Controls.Add(btn);
+                btn.Click += (s, e) =>
+                {
+                    var tb = FindMyControl(fldName) as TextBoxBase;
+                    if (tb == null || tb.ReadOnly) return;
+                    Control label = Panel1.Controls["lbl" + fldName];
+                    string comment = dlgFieldEditor.EditText("", "Add a Comment: " + (label != null ? label.Text : fldName), false);
+                    if (string.IsNullOrEmpty(comment) || comment.Trim().Length == 0) return;
+                    // AppendText keeps the formatting of a rich text box.
+                    tb.AppendText((tb.TextLength > 0 ? "\r\n" : "") + DateTime.Today.ToString("d") + " " + comment.Trim());
+                };
+            }
+            catch (Exception ex)
+            {
+                gLogs.WriteToLog(ref ex, true);
+            }
         }
 
+        /// <summary>
+        /// A checked list: the field keeps the ticked items as a pipe list. A single-choice list
+        /// (chklst-x, chklst-xx) keeps one ticked item.
+        /// </summary>
         private void AddCheckedListbox(string fldName, int rowHeight, int fldWidth, int topPosition, int leftPosition, int tabCtr, string customBtns, bool multiSelect, bool ctrlIsInGroup)
         {
-            gLogs.WriteErrorLog("AddCheckedListbox is not there yet.", "");
+            var chk = new CheckedListBox();
+            try
+            {
+                Panel1.Controls.Add(chk);
+                chk.Name = fldName;
+                chk.CheckOnClick = true;
+                chk.IntegralHeight = false;
+                chk.SetBounds(leftPosition, topPosition, fldWidth, rowHeight);
+                chk.TabIndex = tabCtr;
+                chk.Anchor = AnchorStyles.Top | AnchorStyles.Left;
+                chk.Font = Font;
+                if (!multiSelect)
+                {
+                    chk.ItemCheck += (s, e) =>
+                    {
+                        if (e.NewValue != CheckState.Checked) return;
+                        for (int i = 0; i < chk.Items.Count; i++)
+                        {
+                            if (i != e.Index && chk.GetItemChecked(i)) chk.SetItemChecked(i, false);
+                        }
+                    };
+                }
+                LastCtrlRight = Math.Max(LastCtrlRight, leftPosition + fldWidth);
+                if (customBtns.Length > 0) AddCustomButton(customBtns, fldName, false);
+            }
+            catch (Exception ex)
+            {
+                gLogs.WriteToLog(ref ex, true);
+            }
         }
 
+        /// <summary>
+        /// A list: multi-select keeps the selected items as a pipe list (-ns lists select one); a
+        /// display-only list shows the field's items and selects none; a script list shows them as
+        /// script, and lst-script-btn has a custom button beside it; selectAll adds a button that
+        /// selects every item.
+        /// </summary>
         private void AddListBox(string fldName, int rowHeight, int fldWidth, int topPosition, int leftPosition, int tabCtr, string customBtns, bool scriptOnly, bool scriptButton, bool displayOnly, bool multiSelect, bool ctrlIsInGroup, bool selectAll)
         {
-            gLogs.WriteErrorLog("AddListBox is not there yet.", "");
+            var lst = new ListBox();
+            try
+            {
+                Panel1.Controls.Add(lst);
+                lst.Name = fldName;
+                lst.IntegralHeight = false;
+                lst.SetBounds(leftPosition, topPosition, fldWidth, rowHeight);
+                lst.TabIndex = tabCtr;
+                lst.Anchor = AnchorStyles.Top | AnchorStyles.Left;
+                lst.Font = Font;
+                // In a multi-select list a click picks or drops an item, as in a checked list.
+                lst.SelectionMode = displayOnly ? SelectionMode.None : multiSelect ? SelectionMode.MultiSimple : SelectionMode.One;
+                if (displayOnly)
+                {
+                    lst.BackColor = Color.WhiteSmoke;
+                    lst.TabStop = false;
+                }
+                if (scriptOnly)
+                {
+                    lst.ForeColor = Color.MediumBlue;
+                    lst.Font = new Font("Courier New", 9.0F, FontStyle.Regular);
+                }
+
+                // The buttons sit right of the list, one under the other.
+                int btnTop = topPosition - 1;
+                if (scriptButton)
+                {
+                    var btn = new Button { Name = "btnCustom" + fldName, Tag = "", TabStop = false, Size = btnCustomSm.Size, Image = btnCustomSm.Image };
+                    Panel1.Controls.Add(btn);
+                    lst.Width = fldWidth - (btn.Width + 2);
+                    btn.Left = lst.Right + 2;
+                    btn.Top = btnTop;
+                    btnTop += btn.Height + 2;
+                    btn.Click += ButtonCustomClick;
+                }
+                if (selectAll && lst.SelectionMode == SelectionMode.MultiSimple)
+                {
+                    var btn = new Button { Name = "btnAll" + fldName, TabStop = false, Size = btnAll.Size, Image = btnAll.Image };
+                    Panel1.Controls.Add(btn);
+                    lst.Width = fldWidth - (btn.Width + 2);
+                    btn.Left = lst.Right + 2;
+                    btn.Top = btnTop;
+                    btn.Click += (s, e) =>
+                    {
+                        for (int i = 0; i < lst.Items.Count; i++) lst.SetSelected(i, true);
+                    };
+                }
+
+                LastCtrlRight = Math.Max(LastCtrlRight, leftPosition + fldWidth);
+                if (customBtns.Length > 0) AddCustomButton(customBtns, fldName, false);
+            }
+            catch (Exception ex)
+            {
+                gLogs.WriteToLog(ref ex, true);
+            }
         }
+
+        #endregion
     }
 }

@@ -8,7 +8,7 @@ namespace BaseCode6
 {
     /// <summary>
     /// The small windows that a field's double-click opens: a calculator for numbers, a calendar
-    /// for dates and an editor for longer text.
+    /// for dates and an editor for longer text or formatted text.
     /// </summary>
     internal class dlgFieldEditor : baseDlg
     {
@@ -87,6 +87,22 @@ namespace BaseCode6
                 dlg.AcceptButton = null;
                 dlg._allowEnterToCloseForm = false;
                 if (dlg.ShowDialog() == DialogResult.OK && !readOnly) return txtEditor.Text;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The formatted text in a larger box; OK gives its RTF, Cancel (or a read-only field) null.
+        /// </summary>
+        internal static string EditRichText(string rtfText, string title, bool readOnly)
+        {
+            var rtbEditor = new RichTextBox { Name = "rtbEditor", AcceptsTab = true, ScrollBars = RichTextBoxScrollBars.Vertical, WordWrap = true, ReadOnly = readOnly };
+            using (var dlg = new dlgFieldEditor(title, rtbEditor, 640, 420))
+            {
+                ctrlFlds.SetRichText(rtbEditor, rtfText);
+                dlg.AcceptButton = null;
+                dlg._allowEnterToCloseForm = false;
+                if (dlg.ShowDialog() == DialogResult.OK && !readOnly) return rtbEditor.Rtf;
             }
             return null;
         }

@@ -354,6 +354,13 @@ namespace BaseCode6
                 if (!isList || controls[i].StartsWith("cbo-refresh") || handledFields.Contains(names[i])) continue;
 
                 ArrayList values = controls[i].StartsWith("cbo-yn") ? new ArrayList { "Yes", "No" } : ReadFieldList(names[i], mData.FILTER_ACTIVE, "");
+                // A list field keeps its ticked or selected items as a pipe list; each item is a choice.
+                if (!controls[i].StartsWith("cbo"))
+                {
+                    var items = new ArrayList();
+                    foreach (object value in values) items.AddRange(value.ToString().Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries));
+                    values = items;
+                }
                 cFlds.FillComboListBox(values, names[i], true, controls[i].StartsWith("cbo"));
             }
         }
