@@ -39,16 +39,17 @@ namespace Planner.Tests
     internal static class Ui
     {
         /// <summary>
-        /// Acts on the first visible form of type T from a timer that ticks inside the modal loop
-        /// showing it; gives up after ten seconds, so that no test waits on a window.
+        /// Acts on the first visible form of type T (that passes which, when given) from a timer
+        /// that ticks inside the modal loop showing it; gives up after ten seconds, so that no test
+        /// waits on a window.
         /// </summary>
-        internal static void WhenOpen<T>(Action<T> act) where T : Form
+        internal static void WhenOpen<T>(Action<T> act, Func<T, bool> which = null) where T : Form
         {
             DateTime until = DateTime.Now.AddSeconds(10);
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
-                T frm = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                T frm = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (which == null || which(f)));
                 if (frm == null && DateTime.Now < until) return;
                 timer.Stop();
                 timer.Dispose();
