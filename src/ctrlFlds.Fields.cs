@@ -704,7 +704,10 @@ namespace BaseCode6
             {
                 Control ctrl = FindMyControl(FieldNameOf(sender, "btnBrowse"));
                 if (ctrl == null) return;
-                using (var dlg = new OpenFileDialog { Title = "Choose a File", CheckFileExists = true })
+                // The chooser starts in the folder of the file in the box, else in the user's own.
+                string folder = ctrl.Text.Length > 0 ? Path.GetDirectoryName(ctrl.Text) : "";
+                using (var dlg = new OpenFileDialog { Title = "Choose a File", CheckFileExists = true,
+                    InitialDirectory = Directory.Exists(folder) ? folder : Environment.GetFolderPath(Environment.SpecialFolder.Personal) })
                 {
                     if (dlg.ShowDialog(this) == DialogResult.OK) ctrl.Text = dlg.FileName;
                 }

@@ -101,6 +101,12 @@ namespace BaseCode6
                 return false;
             }
             cFlds.Dock = dock;
+
+            // The program's forms have no page mode of their own: the link list's buttons reach
+            // the table object.
+            cFlds._isPageModeNone = true;
+            cFlds._RequestLinkListButtonClick += (fieldName, buttonText, selectedValue) =>
+                tableObject.RunToolsOption(fieldName, buttonText, selectedValue, (int)clsProgs.MyCtrlActions.ctrlXtraCommand001, cFlds.GetFieldValue(mData.FLD_KEYID));
             tableObject.FillLists(ref cFlds);
             return true;
         }

@@ -133,7 +133,6 @@ namespace Planner.Tests
             OnForm((cFlds, obj) =>
             {
                 var asked = new List<string>();
-                cFlds._isPageModeNone = true;
                 cFlds._RequestLinkListButtonClick += (field, buttonText, selected) =>
                 {
                     asked.Add(field + "|" + buttonText + "|" + selected);
@@ -154,6 +153,7 @@ namespace Planner.Tests
                 Ui.Click(Btn("Remove"));
                 Assert.Equal("first edited", cFlds.GetFieldValue("Links"));
                 Assert.Equal(new[] { "Links|Add|", "Links|Edit|first", "Links|Remove|second" }, asked);
+                Assert.Contains("Links|Add||600", obj._calls);
             });
         }
 
