@@ -124,6 +124,10 @@ namespace BaseCode6
 
                 gData.CreateTableIfMissing(_connString, _tableName, _fldNames, _fldTypes, _fldLengths);
                 _isInitialized = true;
+
+                // A child reads its parent's list and tells the parent of its saves.
+                bool parentWasInitialized = false;
+                if (_parentTable.Length > 0) gBase.IsObjectInitialized(ref parentWasInitialized, _parentTable);
             }
             catch (Exception ex)
             {
