@@ -13,12 +13,9 @@ namespace BaseCode6
         {
             try
             {
-                var info = new ProcessStartInfo(filePath) { UseShellExecute = true, WindowStyle = (ProcessWindowStyle)windowStyle };
-                if (Environment.OSVersion.Platform == PlatformID.Unix)
-                {
-                    info = new ProcessStartInfo("xdg-open") { UseShellExecute = false };
-                    info.Arguments = "\"" + filePath.Replace("\"", "\\\"") + "\"";
-                }
+                var info = Environment.OSVersion.Platform == PlatformID.Unix
+                    ? new ProcessStartInfo("xdg-open", "\"" + filePath.Replace("\"", "\\\"") + "\"") { UseShellExecute = false }
+                    : new ProcessStartInfo(filePath) { UseShellExecute = true, WindowStyle = (ProcessWindowStyle)windowStyle };
 
                 using (Process proc = Process.Start(info))
                 {
