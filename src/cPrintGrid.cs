@@ -273,7 +273,10 @@ namespace BaseCode6
 
                 Color bkColor= _dataGridView.BackgroundColor; // Save for replacement later
                 // The grid is resized to its full content so DrawToBitmap captures every row and
-                // column. The real size is put back right after the capture.
+                // column; a docked grid is undocked first, or its parent sizes it back at once. The
+                // real size and docking are put back right after the capture.
+                DockStyle dgDock= _dataGridView.Dock;
+                _dataGridView.Dock= DockStyle.None;
                 _dataGridView.Height= _actualGridHt;
                 _dataGridView.Width= _actualGridWid;
                 // Uses a white background so areas with no cells print blank.
@@ -285,6 +288,7 @@ namespace BaseCode6
                 // Restore Back color and grid dimensions
                 _dataGridView.Height= dgCurHt;
                 _dataGridView.Width= dgCurWid;
+                _dataGridView.Dock= dgDock;
                 _dataGridView.BackgroundColor= bkColor;
             }
             catch(Exception ex)
@@ -314,14 +318,14 @@ namespace BaseCode6
             int top= 50;
             try
             {
+                // Builds the slice lists once, before the first page is counted, if no preview
+                // has done it already.
+                if (_leftPos.Count == 0)
+                    SetupPrintPreview(); // Setup point arrays for printing
                 // Print the page
                 _pageCount+= 1;
                 if (_pageCount == 1)
                 {
-                    // Builds the slice lists once, on the first page, if no preview has done it
-                    // already.
-                    if (_leftPos.Count == 0)
-                        SetupPrintPreview(); // Setup point arrays for printing
                     // Page # 1
                     if (_reportTitle.Length > 0)
                     {

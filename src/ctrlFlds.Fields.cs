@@ -549,6 +549,11 @@ namespace BaseCode6
             Control ctrl = FindMyControl(fldName);
             if (ctrl == null) return;
             int left = buttonInFront ? ctrl.Left : ctrl.Right + 2;
+            // The field's own buttons at its right (browse, small custom, password) stay beside it.
+            foreach (Control own in Panel1.Controls)
+            {
+                if (!buttonInFront && own.Name.StartsWith("btn") && own.Name.EndsWith(fldName) && own.Top == ctrl.Top - 1 && own.Left >= ctrl.Right) left = Math.Max(left, own.Right + 2);
+            }
             foreach (string buttonText in customBtns.Split('|'))
             {
                 if (buttonText.Length == 0) continue;

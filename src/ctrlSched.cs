@@ -86,6 +86,11 @@ namespace BaseCode6
                 btnNew.Visible = isEditor;
                 btnEdit.Visible = isEditor;
                 grdSched.ReadOnly = !isEditor;
+
+                // The window's own close closes the schedule as the Close button does; the host
+                // takes the control out of the window before it closes it itself.
+                Form frm = FindForm();
+                if (frm != null) frm.FormClosing += (s, e) => { if (Parent != null) _ClosePage?.Invoke(ref _schedTable, _hasChanges); };
                 return LoadData();
             }
             catch (Exception ex)

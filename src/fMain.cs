@@ -52,7 +52,7 @@ namespace BaseCode6
 
         internal override void ShowLoginName(string loginName)
         {
-            lblLogin.Text = "Logged In As " + loginName;
+            lblLogin.Text = loginName.Length > 0 ? "Logged In As " + loginName : "No Login";
         }
 
         internal override void RegisterLicense()

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 
 namespace BaseCode6
 {
@@ -99,7 +100,12 @@ namespace BaseCode6
         {
             try
             {
-                // Objects made for the previous database hold its connection; they are rebuilt.
+                // The windows and objects made for the previous database hold its connection; the
+                // windows are closed and the objects rebuilt.
+                foreach (System.Windows.Forms.Form frm in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f != _mainForm && f.Visible).ToArray())
+                {
+                    frm.Close();
+                }
                 foreach (string tableName in (TABLES_SYSTEM + "|" + gApp.TABLES_CUSTOM).Split('|'))
                 {
                     CloseAppObject(tableName);
@@ -156,7 +162,7 @@ namespace BaseCode6
             if (_mainForm != null)
             {
                 _mainForm._userIsAdmin = CurrentUserIsAdmin;
-                if (userRow != null) _mainForm.ShowLoginName(CurrentUser);
+                _mainForm.ShowLoginName(CurrentUser);
             }
             return userRow != null;
         }

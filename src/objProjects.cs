@@ -510,7 +510,9 @@ namespace BaseCode6
                 // is reset so a new window can be made.
                 if (this._sDlg == null)
                     this._scheduleIsOpen = false;
-                int recCnt = this._cNav.lstNav.Items.Count;
+                // Without the page's navigator (from the worksheet) the projects are those that
+                // are not deleted, as the worksheet lists them.
+                int recCnt = this._cNav == null ? this.ReadFieldList(this._keyFld, "IsDeleted = 'No'", "").Count : this._cNav.lstNav.Items.Count;
                 // The warning comes before the already-open check, so it also shows when the
                 // window is only being brought to the front.
                 if (recCnt >= 10)
@@ -570,7 +572,7 @@ namespace BaseCode6
         {
             try
             {
-                if (hasChanges)
+                if (hasChanges && this._cFlds != null)
                 {
                     // The child worksheet is reloaded only for the project currently on screen,
                     // even if the schedule changed tasks from other listed projects.
@@ -608,7 +610,7 @@ namespace BaseCode6
             // The open child sheet is reloaded only when the edited task belongs to the parent
             // currently loaded.
             if (saveSuccess && this._parentRecordKeyID == parentKeyID)
-                this.LoadChildSheetData(parentKeyID, false);
+                this.LoadChildSheetData(parentKeyID, true);
         }
         private void _cSched__RequestLoadData(ref DataTable dtTbl)
         {
@@ -622,7 +624,7 @@ namespace BaseCode6
             DataTable dtRetunTbl = null;
             // The schedule covers every project matching the navigator's current filter, not only
             // the selected one.
-            string whereClause = this._cNav.CurrentFilterText();
+            string whereClause = this._cNav == null ? "IsDeleted = 'No'" : this._cNav.CurrentFilterText();
             var arKeys = this.ReadFieldList(this._keyFld, whereClause, "");
             try
             {

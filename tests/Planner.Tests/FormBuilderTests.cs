@@ -271,9 +271,14 @@ namespace Planner.Tests
         {
             OnForm((cFlds, obj) =>
             {
+                // The design's button stands right of the field's small button, and each is heard.
                 cFlds.SetFieldValue("X12", "Code", "");
-                Ui.Click(cFlds.Panel1.Controls.Cast<Control>().First(c => c.Name == "btnCustomCode" && c.Text == "Look Up"));
-                Assert.Contains("Code|Look Up|X12|" + (int)clsProgs.MyCtrlActions.ctrlXtraCommand001, obj._calls);
+                Control small = cFlds.Panel1.Controls.Cast<Control>().First(c => c.Name == "btnCustomCode" && c.Text == "");
+                Control lookUp = cFlds.Panel1.Controls.Cast<Control>().First(c => c.Name == "btnCustomCode" && c.Text == "Look Up");
+                Assert.True(lookUp.Left > small.Right);
+                Ui.Click(small);
+                Ui.Click(lookUp);
+                Assert.Equal(new[] { "Code||X12|", "Code|Look Up|X12|" }.Select(c => c + (int)clsProgs.MyCtrlActions.ctrlXtraCommand001), obj._calls);
 
                 string asked = "";
                 cFlds.SetFieldValue("key-1", mData.FLD_KEYID, "");

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using BaseCode6;
 using Xunit;
@@ -94,6 +95,41 @@ namespace Planner.Tests
                 Assert.False(main.btnCRM.Enabled);
                 Assert.False(main.btnTools.Enabled);
                 Assert.True(main.btnClose.Enabled);
+            }
+            finally
+            {
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void AnotherDatabaseClosesTheOldOnesWindowsAndTheLoginFollowsIt()
+        {
+            string first = Fresh.Database();
+            string second = Path.Combine(Path.GetDirectoryName(first), "second.db");
+            fMain main = StartMain();
+            void OpenDatabase(Action<dlgDatabaseList> choose)
+            {
+                Ui.WhenOpen(choose);
+                main.mnuSystem.Items.Cast<ToolStripItem>().First(i => i.Text == "Open Database...").PerformClick();
+            }
+            try
+            {
+                dlgTablePage page = ContactsTests.OpenPage(main, main.btnCRM);
+                OpenDatabase(dlg => dlg.ChooseDatabase(second, true));
+                Assert.True(page.IsDisposed);
+
+                page = ContactsTests.OpenPage(main, main.btnCRM);
+                ContactsTests.Fill(page, "First_Name", "Ann", "Last_Name", "Lee");
+                Assert.True(page.SaveRecord());
+                Assert.Equal(1L, gData.ExecuteScalar(mData.FileConnectionString(second), "SELECT COUNT(*) FROM Contacts"));
+                Assert.Equal(0L, gData.ExecuteScalar(mData.FileConnectionString(first), "SELECT COUNT(*) FROM Contacts"));
+
+                // With no row in the database opened, nobody is logged in; the list is offered again.
+                gData.ExecuteUpdateQuery(mData.CurrentConnectionString, "UPDATE Users SET User_Name = 'someone else'", true, false);
+                OpenDatabase(dlg => { Ui.WhenOpen<dlgDatabaseList>(again => again.Close()); dlg.ChooseDatabase(second, false); });
+                Assert.Equal("No Login", main.lblLogin.Text);
+                Assert.False(main.btnCRM.Enabled);
             }
             finally
             {

@@ -18,6 +18,12 @@ namespace Planner.Tests
         /// </summary>
         private static string PrintedPdf(DateTime after, string lookFor)
         {
+            return PrintedPdf(after, lookFor, out string pdfFile);
+        }
+
+        private static string PrintedPdf(DateTime after, string lookFor, out string pdfFile)
+        {
+            pdfFile = "";
             string[] folders = { Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF"), "/var/spool/cups-pdf/ANONYMOUS" };
             DateTime until = DateTime.Now.AddSeconds(30);
             while (DateTime.Now < until)
@@ -28,11 +34,28 @@ namespace Planner.Tests
                     var run = Process.Start(new ProcessStartInfo("pdftotext", "-layout \"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
                     string text = run.StandardOutput.ReadToEnd();
                     run.WaitForExit();
+                    pdfFile = pdf;
                     if (text.Contains(lookFor)) return text;
                 }
                 Thread.Sleep(500);
             }
             return "";
+        }
+
+        /// <summary>
+        /// The dark pixels of one page of the PDF, drawn at 20 dots an inch in grey.
+        /// </summary>
+        private static int DarkPixels(string pdf, int page)
+        {
+            var run = Process.Start(new ProcessStartInfo("pdftoppm", "-gray -r 20 -f " + page + " -l " + page + " \"" + pdf + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            var pgm = new MemoryStream();
+            run.StandardOutput.BaseStream.CopyTo(pgm);
+            run.WaitForExit();
+            // The picture follows the header's four fields: P5, width, height and 255.
+            byte[] bytes = pgm.ToArray();
+            int at = 0;
+            for (int fields = 0; fields < 4; at++) if (char.IsWhiteSpace((char)bytes[at]) && !char.IsWhiteSpace((char)bytes[at - 1])) fields++;
+            return bytes.Skip(at).Count(b => b < 200);
         }
 
         private static void NothingLogged()
@@ -41,13 +64,14 @@ namespace Planner.Tests
         }
 
         /// <summary>
-        /// The Sales Tax Rates worksheet, opened from Data Utilities, with three rates.
+        /// The Sales Tax Rates worksheet, opened from Data Utilities, with three rates, or with the
+        /// regions given.
         /// </summary>
-        private static dlgWorksheet RatesWorksheet()
+        private static dlgWorksheet RatesWorksheet(params string[] regions)
         {
             Fresh.Database();
             objTbl rates = gBase.OpenTableObject("Sales_Tax_Rates");
-            foreach (string region in new[] { "Alberta", "Manitoba", "Ontario" })
+            foreach (string region in regions.Length > 0 ? regions : new[] { "Alberta", "Manitoba", "Ontario" })
             {
                 DataRow rate = rates.NewDataRow("", "");
                 rate["Region"] = region;
@@ -66,7 +90,7 @@ namespace Planner.Tests
         [Fact]
         public void GridIsSetUpPreviewedAndPrintedAndLandscapeIsKeptForNextTime()
         {
-            dlgWorksheet ws = RatesWorksheet();
+            dlgWorksheet ws = RatesWorksheet(Enumerable.Range(1, 60).Select(i => "Region " + i).ToArray());
             int previewPages = 0, pages = 0;
             Ui.WhenOpen<dlgPrintSched>(dlg =>
             {
@@ -85,10 +109,13 @@ namespace Planner.Tests
 
             PrintFromSheet(ws, "Grid");
 
-            Assert.Equal(3, gPrintSched.dbViewGrid.DataGridView.Rows.Count);
-            Assert.True(previewPages > 0);
-            Assert.True(pages > previewPages);
-            Assert.Contains("Sales Tax Rates", PrintedPdf(started, "Sales Tax Rates"));
+            // The 60 rows take two pages; the title is on the first only.
+            Assert.Equal(60, gPrintSched.dbViewGrid.DataGridView.Rows.Count);
+            Assert.Equal(2, previewPages);
+            Assert.Equal(4, pages);
+            string printed = PrintedPdf(started, "Sales Tax Rates", out string pdf);
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(printed, "Sales Tax Rates"));
+            Assert.True(DarkPixels(pdf, 2) > 100);
             NothingLogged();
 
             string orientation = "";

@@ -43,10 +43,7 @@ namespace Planner.Tests
                 Assert.Equal(new Size(900, 600), sched.ParentForm.Size);
                 Assert.Equal(new[] { "Task 2026-12-14", "Task 2026-12-21" }, sched.grdSched.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Task_Subject"].Value.ToString()));
 
-                sched.grdSched.CurrentCell = sched.grdSched.Rows[1].Cells["Task_End_Date"];
-                sched.grdSched.BeginEdit(true);
-                sched.grdSched.EditingControl.Text = "2026-12-30";
-                sched.grdSched.EndEdit();
+                ChangeEndDate(sched, 1, "2026-12-30");
                 Assert.Equal("2026-12-30", Value("SELECT Task_End_Date FROM Project_Items WHERE Task_Subject = 'Task 2026-12-21'"));
 
                 sched.btnClose.PerformClick();
@@ -58,6 +55,68 @@ namespace Planner.Tests
             finally
             {
                 page.Close();
+                main.Close();
+            }
+        }
+
+        private static void ChangeEndDate(ctrlSched sched, int row, string endDate)
+        {
+            sched.grdSched.CurrentCell = sched.grdSched.Rows[row].Cells["Task_End_Date"];
+            sched.grdSched.BeginEdit(true);
+            sched.grdSched.EditingControl.Text = endDate;
+            sched.grdSched.EndEdit();
+        }
+
+        [Fact]
+        public void TheScheduleClosedByItsWindowOpensAgainAndItsChangesReachThePage()
+        {
+            dlgTablePage page = ProjectsTests.PageWithProject(out fMain main);
+            try
+            {
+                ProjectsTests.AddTask(Tasks(page), "2026-12-14", "2026-12-18", "10", "8");
+                ctrlSched sched = OpenSchedule(page);
+                ChangeEndDate(sched, 0, "2026-12-30");
+
+                sched.ParentForm.Close();
+                Assert.Equal("2026-12-30", ((DataTable)Tasks(page).grdSheet.DataSource).Rows[0]["Task_End_Date"]);
+                ctrlSched again = OpenSchedule(page);
+                Assert.NotSame(sched, again);
+                Assert.Equal("2026-12-30", again.grdSched.Rows[0].Cells["Task_End_Date"].Value);
+                again.btnClose.PerformClick();
+            }
+            finally
+            {
+                page.Close();
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void FromTheWorksheetTheScheduleAndTaskColoursWorkWithThePageClosed()
+        {
+            dlgTablePage page = ProjectsTests.PageWithProject(out fMain main);
+            ProjectsTests.AddTask(Tasks(page), "2026-12-14", "2026-12-18", "10", "8");
+            page.Close();
+            main.mnuDBUtils.Items.Cast<ToolStripItem>().First(i => i.Text == "Projects").PerformClick();
+            dlgWorksheet ws = Application.OpenForms.OfType<dlgWorksheet>().Last();
+            void Option(string buttonText) => ws.sheet.tlsSheet.Items.Cast<ToolStripItem>().First(i => i.Text == buttonText).PerformClick();
+            try
+            {
+                Option("View Project Schedule");
+                ctrlSched sched = Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.OfType<ctrlSched>()).Last();
+                Assert.Equal("Task 2026-12-14", sched.grdSched.Rows[0].Cells["Task_Subject"].Value);
+                ChangeEndDate(sched, 0, "2026-12-30");
+                sched.btnClose.PerformClick();
+                Assert.Null(sched.ParentForm);
+
+                Ui.WhenOpen<dlgNavColors>(dlg => { dlg.SetRowColor(1, Color.Orange); dlg.btnOK.PerformClick(); });
+                Option("Set Task Colors");
+                Assert.Equal("20-In Progress=" + Color.Orange.ToArgb(), gPrefs.UserPrefRead("Projects", "TaskColorFieldValues"));
+                Assert.False(System.IO.File.Exists(gLogs.LogFile));
+            }
+            finally
+            {
+                ws.Close();
                 main.Close();
             }
         }
@@ -97,6 +156,7 @@ namespace Planner.Tests
                 ProjectsTests.AddTask(null, "2026-12-21", "", "6", "7.5");
                 sched.btnNew.PerformClick();
                 Assert.Equal(2, sched.grdSched.Rows.Count);
+                Assert.Equal(2, Tasks(page).grdSheet.Rows.Count);
 
                 string viewed = "";
                 bool canSave = true;
