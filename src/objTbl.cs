@@ -125,9 +125,13 @@ namespace BaseCode6
                 gData.CreateTableIfMissing(_connString, _tableName, _fldNames, _fldTypes, _fldLengths);
                 _isInitialized = true;
 
-                // A child reads its parent's list and tells the parent of its saves.
-                bool parentWasInitialized = false;
-                if (_parentTable.Length > 0) gBase.IsObjectInitialized(ref parentWasInitialized, _parentTable);
+                // A child reads its parent's list and tells the parent of its saves; a parent hands
+                // its children's rows to their objects.
+                bool relatedWasInitialized = false;
+                foreach (string related in (_parentTable + "|" + _childTables).Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    gBase.IsObjectInitialized(ref relatedWasInitialized, related);
+                }
             }
             catch (Exception ex)
             {

@@ -97,6 +97,8 @@ namespace Planner.Tests
             dlgTablePage page = ProjectsTests.PageWithProject(out fMain main);
             ProjectsTests.AddTask(Tasks(page), "2026-12-14", "2026-12-18", "10", "8");
             page.Close();
+            // As after a new start, no page has opened the tasks' object.
+            Assert.True(gBase.OpenDatabase(mData.CurrentDatabase, false));
             main.mnuDBUtils.Items.Cast<ToolStripItem>().First(i => i.Text == "Projects").PerformClick();
             dlgWorksheet ws = Application.OpenForms.OfType<dlgWorksheet>().Last();
             void Option(string buttonText) => ws.sheet.tlsSheet.Items.Cast<ToolStripItem>().First(i => i.Text == buttonText).PerformClick();
@@ -108,6 +110,7 @@ namespace Planner.Tests
                 ChangeEndDate(sched, 0, "2026-12-30");
                 sched.btnClose.PerformClick();
                 Assert.Null(sched.ParentForm);
+                Assert.Equal("2026-12-30", Value("SELECT Task_End_Date FROM Project_Items"));
 
                 Ui.WhenOpen<dlgNavColors>(dlg => { dlg.SetRowColor(1, Color.Orange); dlg.btnOK.PerformClick(); });
                 Option("Set Task Colors");
