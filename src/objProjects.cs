@@ -575,7 +575,8 @@ namespace BaseCode6
                 if (hasChanges && this._cFlds != null)
                 {
                     // The child worksheet is reloaded only for the project currently on screen,
-                    // even if the schedule changed tasks from other listed projects.
+                    // even if the schedule changed tasks from other listed projects. Opened from the
+                    // worksheet, no project is on screen.
                     string currKeyID = this._cFlds.GetFieldValue(this._keyFld);
                     gBase.ChildLoadWorksheet(gApp._projectItmsTable, this._parentKeyFld + " = '" + currKeyID.Replace("'", "''") + "'", currKeyID, false);
                 }
@@ -623,7 +624,7 @@ namespace BaseCode6
             //  THE SCHEDULE CONTROL IS NOT DIRECTLY ATTACHED TO A TABLE, SO WE PROVIDE A DATA SET FOR IT TO USE
             DataTable dtRetunTbl = null;
             // The schedule covers every project matching the navigator's current filter, not only
-            // the selected one.
+            // the selected one; without a navigator, every project that is not deleted.
             string whereClause = this._cNav == null ? "IsDeleted = 'No'" : this._cNav.CurrentFilterText();
             var arKeys = this.ReadFieldList(this._keyFld, whereClause, "");
             try
