@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Collections.Generic;
+using System.Linq;
 using Microsoft.VisualBasic;
 using System.Drawing.Imaging;
 
@@ -274,7 +275,14 @@ namespace BaseCode6
                 Color bkColor= _dataGridView.BackgroundColor; // Save for replacement later
                 // The grid is resized to its full content so DrawToBitmap captures every row and
                 // column; a docked grid is undocked first, or its parent sizes it back at once. The
-                // real size and docking are put back right after the capture.
+                // real size and docking are put back right after the capture. The picture starts
+                // where the grid is scrolled to, so its scroll bars go to the top left for the
+                // capture. Sizing the grid back scrolls it from its bars, so they are set back as
+                // the user left them, shown or hidden, first.
+                ScrollBar[] bars= _dataGridView.Controls.OfType<ScrollBar>().ToArray();
+                int[] barValues= Array.ConvertAll(bars, bar => bar.Value);
+                bool[] barsShown= Array.ConvertAll(bars, bar => bar.Visible);
+                foreach (ScrollBar bar in bars) bar.Value= 0;
                 DockStyle dgDock= _dataGridView.Dock;
                 _dataGridView.Dock= DockStyle.None;
                 _dataGridView.Height= _actualGridHt;
@@ -285,7 +293,8 @@ namespace BaseCode6
                 _dataGridView.DrawToBitmap(_dgBitmap, 
                     new Rectangle(0, 0, _actualGridWid, _actualGridHt));
 
-                // Restore Back color and grid dimensions
+                // Restore Back color, scrolling and grid dimensions
+                for (int b= 0; b < bars.Length; b++) { bars[b].Value= barValues[b]; bars[b].Visible= barsShown[b]; }
                 _dataGridView.Height= dgCurHt;
                 _dataGridView.Width= dgCurWid;
                 _dataGridView.Dock= dgDock;

@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using BaseCode6;
@@ -87,10 +90,32 @@ namespace Planner.Tests
             ws.sheet.btnPrint.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == menuText).PerformClick();
         }
 
+        /// <summary>
+        /// Drags a scroll bar's box to the value given, as the user does.
+        /// </summary>
+        private static void DragScrollBox(ScrollBar bar, int value)
+        {
+            bar.Value = value;
+            typeof(ScrollBar).GetMethod("OnScroll", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(bar, new object[] { new ScrollEventArgs(ScrollEventType.ThumbPosition, value) });
+        }
+
         [Fact]
         public void GridIsSetUpPreviewedAndPrintedAndLandscapeIsKeptForNextTime()
         {
             dlgWorksheet ws = RatesWorksheet(Enumerable.Range(1, 60).Select(i => "Region " + i).ToArray());
+            // A narrow window with a wide Comments column, scrolled to the bottom and to the right.
+            DataGridView grid = ws.sheet.grdSheet;
+            ws.Width = 200;
+            grid.Columns["Comments"].Width = 700;
+            Ui.Pump();
+            foreach (ScrollBar bar in grid.Controls.OfType<ScrollBar>()) DragScrollBox(bar, bar.Maximum - bar.LargeChange + 1);
+            var drawn = new HashSet<Point>();
+            grid.CellPainting += (s, e) => { if (e.RowIndex >= 0) drawn.Add(new Point(e.ColumnIndex, e.RowIndex)); };
+            Func<string> shown = () => { drawn.Clear(); grid.Refresh(); return grid.Size + string.Join(",", drawn); };
+            string shownBefore = shown();
+            Assert.DoesNotContain("{X=6,", shownBefore);
+            Assert.DoesNotContain(",Y=0}", shownBefore);
+            drawn.Clear();
             int previewPages = 0, pages = 0;
             Ui.WhenOpen<dlgPrintSched>(dlg =>
             {
@@ -109,6 +134,9 @@ namespace Planner.Tests
 
             PrintFromSheet(ws, "Grid");
 
+            // Every row and column went into the picture, and the worksheet is as the user left it.
+            Assert.Equal(60 * 3, drawn.Count);
+            Assert.Equal(shownBefore, shown());
             // The 60 rows take two pages; the title is on the first only.
             Assert.Equal(60, gPrintSched.dbViewGrid.DataGridView.Rows.Count);
             Assert.Equal(2, previewPages);
