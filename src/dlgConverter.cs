@@ -1610,7 +1610,7 @@ namespace BaseCode6
 										break;
 									case "milliliter(s)":
 									case "cubic centimeter(s)":
-										results = (num * 9464);
+										results = (num * 946.4);
 										break;
 									case "quart(s)":
 										results = num;
@@ -1717,11 +1717,11 @@ namespace BaseCode6
 								{
 									case "liter(s)":
 									case "cubic decimeter(s)":
-										results = (num * 0.0018);
+										results = (num * 0.2366);
 										break;
 									case "milliliter(s)":
 									case "cubic centimeter(s)":
-										results = (num * 1.8);
+										results = (num * 236.6);
 										break;
 									case "quart(s)":
 										results = (num / 4);
@@ -1770,13 +1770,13 @@ namespace BaseCode6
 										results = (num * 7.478);
 										break;
 									case "cup(s)":
-										results = (num * 239.2);
+										results = (num * 119.7);
 										break;
 									case "cubic feet":
 										results = num;
 										break;
 									case "fluid ounce(s)":
-										results = (num * 1913.6);
+										results = (num * 957.5);
 										break;
 									case "cubic inch(es)":
 										results = (num * 1728);

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Windows.Forms;
 using BaseCode6;
 using Xunit;
@@ -33,6 +34,27 @@ namespace Planner.Tests
             Assert.Equal("1000", shown);
             Assert.Equal("1000", copied);
             Assert.Equal("1000", returned);
+        }
+
+        [Fact]
+        public void VolumesConvertByTheirOwnSize()
+        {
+            Fresh.Settings();
+            var shown = new List<string>();
+            Ui.WhenOpen<dlgConverter>(dlg =>
+            {
+                foreach (var pair in new[] { new[] { "Quart(s)", "Milliliter(s)" }, new[] { "Cup(s)", "Liter(s)" }, new[] { "Cup(s)", "Cubic Centimeter(s)" },
+                    new[] { "Cubic Feet", "Fluid Ounce(s)" }, new[] { "Cubic Feet", "Cup(s)" } })
+                {
+                    Convert(dlg, "Volume", pair[0], pair[1], "1");
+                    shown.Add(dlg.txtResults.Text);
+                }
+                dlg.btnCancel.PerformClick();
+            });
+
+            new dlgConverter().ShowConverter();
+
+            Assert.Equal(new[] { "946.4", "0.2366", "236.6", "957.5", "119.7" }, shown);
         }
 
         [Fact]
