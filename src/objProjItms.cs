@@ -406,8 +406,9 @@ namespace BaseCode6
 						break;
 				}
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				gLogs.WriteToLog(ref ex, true);
 				runToolsReturn = false;
 			}
 

@@ -460,9 +460,9 @@ namespace BaseCode6
                                     // After a new contact is added, the key is looked up again by
                                     // its navigator value so the hidden key field follows the
                                     // chosen contact.
-                                    if (addNew & fieldValue.Length > 0)
+                                    if (addNew)
                                     {
-                                        newKey = gBase.ReadKeyByNavigatorValue(sTbl, fieldName, fieldValue, false);
+                                        newKey = gBase.ReadKeyByNavigatorValue(sTbl, fieldName, svKey, false);
                                         this._cFlds.SetFieldValue(newKey, sFld, "");
                                     }
                                 }
@@ -480,8 +480,9 @@ namespace BaseCode6
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                gLogs.WriteToLog(ref ex, true);
                 returnValue = false;
             }
             return returnValue;
@@ -551,11 +552,17 @@ namespace BaseCode6
                 this._cSched.SetColorParameters("Task_Status", this._clrVals, this._clrLbls);
                 this._scheduleFilter = "";
                 // The window is positioned and marked open only when initialising succeeds. On
-                // failure _sDlg is still set while the flag stays false.
+                // failure the unshown window and its control are disposed.
                 if (this._cSched.InitializeControl(this._isEditor, this._tableName, this._userFilter, "Task_Subject", "Project_Items_ID", "Task_Start_Date", "Task_End_Date", "Task_Status", "Item_No", "Projects_KeyID", "Projects_ID"))
                 {
                     gForms.LocateMe(ref this._sDlg, true);
                     this._scheduleIsOpen = true;
+                }
+                else
+                {
+                    this._cSched = null;
+                    this._sDlg.Dispose();
+                    this._sDlg = null;
                 }
             }
             catch (Exception ex)
@@ -629,9 +636,9 @@ namespace BaseCode6
             var arKeys = this.ReadFieldList(this._keyFld, whereClause, "");
             try
             {
-                whereClause = "";
-                // When no project keys are found, whereClause stays empty, and ReadTableData is
-                // called without a parent filter.
+                whereClause = "1 = 0";
+                // When no project keys are found, whereClause matches no task, so the schedule is
+                // empty as the navigator is.
                 if (arKeys != null && arKeys.Count > 0)
                 {
                     string iList = "";

@@ -33,6 +33,7 @@ namespace Planner.Tests
                 Assert.True(main.btnCRM.Enabled);
                 Assert.True(main.btnProjects.Enabled);
                 Assert.True(File.Exists(dbFile));
+                Assert.Equal("Users|Sales_Tax_Rates|Contacts|Contact_Notes|Projects|Project_Items", gApp.AppAllTables);
             }
             finally
             {
