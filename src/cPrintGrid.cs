@@ -66,6 +66,7 @@ namespace BaseCode6
         internal cPrintGrid(DataGridView DataGridViewToPrint)
         {
             PrintPage += cPrintGrid_PrintPage;  // Set PrintDocument routine
+            EndPrint += (s, e) => ClearVariables(); // A print cut short starts the next one afresh
             this._reportTitle= ""; // Default title
             this._titleFont = new Font("Arial",12, FontStyle.Bold); // Title Font
             this._dataGridView= DataGridViewToPrint; // Data grid that will be printed
@@ -199,9 +200,10 @@ namespace BaseCode6
                         tempW += dg.Columns[col].Width + 1; // used column widths
                         if (col < dg.Columns.Count-1)
                         {
-                            // Closes the page when adding the next column would reach the page
-                            // width. The next column's Visible flag is not checked here.
-                            if (tempW + dg.Columns[col + 1].Width + 1 >= pgWidth)
+                            // Closes the page when adding the next visible column would reach the
+                            // page width.
+                            DataGridViewColumn nextCol= dg.Columns.Cast<DataGridViewColumn>().Skip(col + 1).FirstOrDefault(c => c.Visible);
+                            if (nextCol != null && tempW + nextCol.Width + 1 >= pgWidth)
                             {
                                 colWid.Add(tempW); // save page column width
                                 tempW= 0;
@@ -228,7 +230,8 @@ namespace BaseCode6
                         tempW += dg.Rows[row].Height; // Used row heights
                         if (row < dg.Rows.Count - 1)
                         {
-                            if (tempW + dg.Rows[row + 1].Height>= pgHeight)
+                            int nextRow= dg.Rows.GetNextRow(row, DataGridViewElementStates.Visible);
+                            if (nextRow >= 0 && tempW + dg.Rows[nextRow].Height>= pgHeight)
                             {
                                 rowHt.Add(tempW); // save page row height
                                 tempW= 0;
@@ -289,16 +292,21 @@ namespace BaseCode6
                 _dataGridView.Width= _actualGridWid;
                 // Uses a white background so areas with no cells print blank.
                 _dataGridView.BackgroundColor= Color.White; // Rest BG color
-                _dgBitmap= new Bitmap(_actualGridWid, _actualGridHt);
-                _dataGridView.DrawToBitmap(_dgBitmap, 
-                    new Rectangle(0, 0, _actualGridWid, _actualGridHt));
-
-                // Restore Back color, scrolling and grid dimensions
-                for (int b= 0; b < bars.Length; b++) { bars[b].Value= barValues[b]; bars[b].Visible= barsShown[b]; }
-                _dataGridView.Height= dgCurHt;
-                _dataGridView.Width= dgCurWid;
-                _dataGridView.Dock= dgDock;
-                _dataGridView.BackgroundColor= bkColor;
+                try
+                {
+                    _dgBitmap= new Bitmap(_actualGridWid, _actualGridHt);
+                    _dataGridView.DrawToBitmap(_dgBitmap, 
+                        new Rectangle(0, 0, _actualGridWid, _actualGridHt));
+                }
+                finally
+                {
+                    // Restore Back color, scrolling and grid dimensions
+                    for (int b= 0; b < bars.Length; b++) { bars[b].Value= barValues[b]; bars[b].Visible= barsShown[b]; }
+                    _dataGridView.Height= dgCurHt;
+                    _dataGridView.Width= dgCurWid;
+                    _dataGridView.Dock= dgDock;
+                    _dataGridView.BackgroundColor= bkColor;
+                }
             }
             catch(Exception ex)
             {

@@ -154,6 +154,36 @@ namespace Planner.Tests
         }
 
         [Fact]
+        public void GridPreviewCutShortLeavesTheNextPrintWholeWithItsTitle()
+        {
+            dlgWorksheet ws = RatesWorksheet(Enumerable.Range(1, 60).Select(i => "Region " + i).ToArray());
+            int previewPages = 0, pages = 0;
+            Ui.WhenOpen<dlgPrintSched>(dlg =>
+            {
+                // The preview stops after its first page, as when the user cancels it.
+                gPrintSched.dbViewGrid.PrintPage += (s, e) => e.Cancel = ++pages == 1;
+                dlg.btnOK.PerformClick();
+            });
+            Ui.WhenOpen<dlgPrintPreview>(pv =>
+            {
+                Ui.Pump(500);
+                previewPages = pages;
+                pv.btnPrint.PerformClick();
+                pv.btnClose.PerformClick();
+            });
+            DateTime started = DateTime.Now;
+
+            PrintFromSheet(ws, "Grid");
+            ws.Close();
+
+            Assert.Equal(1, previewPages);
+            Assert.Equal(1 + 2, pages);
+            Assert.NotEqual("", PrintedPdf(started, "Sales Tax Rates", out string pdf));
+            Assert.True(DarkPixels(pdf, 2) > 100);
+            NothingLogged();
+        }
+
+        [Fact]
         public void LabelsArePreviewedOneARowThreeAcross()
         {
             dlgWorksheet ws = RatesWorksheet();
