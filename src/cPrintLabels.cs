@@ -301,8 +301,8 @@ namespace BaseCode6
                 { // Print columns...
                     leftPos= startLeft;
                     DataGridViewRow dgRow= _dataGridView.Rows[row];
-                    // Assumes every row has at least _labelColumns cells, each with a value. A
-                    // missing cell or a null value throws, and the page ends early into the log.
+                    // Assumes every row has at least _labelColumns cells; a missing cell throws, and
+                    // the page ends early into the log. An empty cell prints as a blank label.
                     for (col= 0; col <= _labelColumns-1; col++)
                     {
                         Rectangle printArea;
@@ -312,10 +312,11 @@ namespace BaseCode6
                         // Clipping to the label box keeps long text from spilling into the next
                         // label.
                         e.Graphics.Clip= areaClip;
-                        printWidth= (float)(AdjustAlignment(dgRow.Cells[col].Value.ToString(),
+                        printWidth= (float)(AdjustAlignment(Convert.ToString(dgRow.Cells[col].Value),
                             printArea.Width, e.Graphics, HorizontalAlignment.Left, _gridFont));
-                        e.Graphics.DrawString(dgRow.Cells[col].Value.ToString(),
+                        e.Graphics.DrawString(Convert.ToString(dgRow.Cells[col].Value),
                             _gridFont, fontBrush, leftPos+printWidth, topPos);
+                        areaClip.Dispose();
                         leftPos= (float)(leftPos + _colWidth);
                     } // End for
                     topPos= (float)(topPos + _rowHeight); // Move down one row
@@ -335,6 +336,7 @@ namespace BaseCode6
                 gLogs.WriteErrorLog(_myName + "PrintPage:\r\n" + sendExcp.Message +
                     "\r\n" + sendExcp.ToString(), true.ToString(), false);
             }
+            fontBrush.Dispose();
         } // End PrintDocPage()
 
         /// <summary>

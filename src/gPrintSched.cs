@@ -89,7 +89,9 @@ namespace BaseCode6
                 dbGridPrinter.Dispose();
                 dbGridPrinter = null;
                 reportTitle = _reportTitle;
-            };
+            }
+            else
+                dbViewGrid.Dispose();
         }
 
         private static bool ShowPrintDialog(bool showAllOptions)
@@ -152,6 +154,7 @@ namespace BaseCode6
             }
             finally
             {
+                frm.Dispose();
                 frm = null;
             };
             return Success;

@@ -33,6 +33,7 @@ namespace BaseCode6
             {
                 gLogs.WriteToLog(ref ex);
             }
+            RichTxtFont.Dispose();
         }
 
         internal static void PrintText(string textData, Font textFont = null, bool textIsRTF = false, string printSettings = "", string documentName = "", int pgOrientation = 0)
@@ -62,6 +63,7 @@ namespace BaseCode6
                     }
 
                     // Clean up
+                    Text2RTF.Dispose();
                     Text2RTF = null;
                 }
                 else
