@@ -253,7 +253,7 @@ namespace BaseCode6
                                 }
                                 else
                                 {
-                                    columnWidth = Conversions.ToDouble(fW[i + 1]) > Conversions.ToDouble(fW[i]) ? (int)Math.Round(colWidth * Conversions.ToDouble(fW[i + 1])) : (int)Math.Round(colWidth * Conversions.ToDouble(fW[i]));
+                                    columnWidth = i < fW.GetUpperBound(0) && Versioned.IsNumeric(fW[i + 1]) && Conversions.ToDouble(fW[i + 1]) > Conversions.ToDouble(fW[i]) ? (int)Math.Round(colWidth * Conversions.ToDouble(fW[i + 1])) : (int)Math.Round(colWidth * Conversions.ToDouble(fW[i]));
                                     int j = 0;
                                     if (runningColumn2)
                                         j = column2FldIndex;
@@ -524,8 +524,8 @@ namespace BaseCode6
                                         writeFldTop = _defaultHt + 4;
 
                                         // add a little spacing unless the previous field is also a chktxt
-                                        if (Operators.CompareString(fC[i - 1], "chktxt", false) != 0 &
-                                            Operators.CompareString(fC[i - 1], "chktxt-ro", false) != 0 &
+                                        if (Operators.CompareString(i > 0 ? fC[i - 1] : "", "chktxt", false) != 0 &
+                                            Operators.CompareString(i > 0 ? fC[i - 1] : "", "chktxt-ro", false) != 0 &
                                              (Operators.CompareString(splitTag, "", false) == 0 | Operators.CompareString(splitTag, "1", false) == 0) &
                                              Operators.CompareString(fS[i], "", false) == 0)
                                         {

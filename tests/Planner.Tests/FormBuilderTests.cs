@@ -53,6 +53,33 @@ namespace Planner.Tests
         }
     }
 
+    /// <summary>
+    /// A design that starts with a check box and ends with a narrow field under a heading.
+    /// </summary>
+    internal class FormEdgesTable : objTbl
+    {
+        internal override void InitializeDesign()
+        {
+            _tableName = "Form_Edges";
+            _fldNames = "Done|KeyID|IsActive|IsDeleted|IsEdited|Editor|EditDate|Budget";
+            _fldLabels = "Done|System Key|Active|Deleted|Edited|Editor|Edited On|Budget";
+            _fldTypes = "VARCHAR|VARCHAR|VARCHAR|VARCHAR|VARCHAR|VARCHAR|NUMERIC|NUMERIC";
+            _fldLengths = "4|100|4|4|4|50|0|0";
+            _fldFormats = "|sys|sys|sys|sys|sys|sys|n2";
+            _fldRequired = new string('|', 7);
+            _fldVisible = "x|||||||x";
+            _fldCalcs = _fldRequired;
+            _fldControls = "chktxt|txt|txt|txt|txt|txt|txt|txt";
+            _fldButtons = _fldRequired;
+            _fldWidths = "1|1|1|1|1|1|1|0.5";
+            _fldGroups = _fldRequired;
+            _fldSections = "|||||||Money";
+            _navigatorFld = "KeyID";
+            _defaultColumnWidth = 320;
+            _newTbl = mData.CreateEmptyTable(ref _fldNames, ref _fldTypes, _tableName);
+        }
+    }
+
     public class FormBuilderTests
     {
         /// <summary>
@@ -61,8 +88,12 @@ namespace Planner.Tests
         /// </summary>
         private static void OnForm(Action<ctrlFlds, FormKindsTable> test)
         {
+            OnForm(new FormKindsTable(), test);
+        }
+
+        private static void OnForm<T>(T obj, Action<ctrlFlds, T> test) where T : objTbl
+        {
             Fresh.Database();
-            var obj = new FormKindsTable();
             Assert.True(obj.IsInitialized());
             var cFlds = new ctrlFlds();
             var frm = new Form();
@@ -98,6 +129,17 @@ namespace Planner.Tests
                 Assert.Contains(cFlds.Panel1.Controls.Cast<Control>(), c => c.Name == "btnCustomCode" && c.Text == "Look Up");
                 Assert.IsType<ctrlAttach>(cFlds.FindMyControl("Files"));
                 Assert.Single(cFlds.Panel1.Controls.Find("btnHelpSecret", false));
+            });
+        }
+
+        [Fact]
+        public void AFormThatStartsWithACheckBoxAndEndsUnderAHeadingIsBuiltWhole()
+        {
+            OnForm(new FormEdgesTable(), (cFlds, obj) =>
+            {
+                Assert.IsType<CheckBox>(cFlds.FindMyControl("Done"));
+                Assert.Equal("Money", Find<Label>(cFlds, "lblHelp_7").Text);
+                Assert.IsType<TextBox>(cFlds.FindMyControl("Budget"));
             });
         }
 
