@@ -201,6 +201,7 @@ namespace BaseCode6
                     curTop2 = _defaultTop;
                 }
 
+                runningColumn2 = false;
                 int loopTo2 = fN.GetUpperBound(0);
                 for (int i = 0, loopTo3 = loopTo2; i <= loopTo3; i++)
                 {
@@ -222,6 +223,7 @@ namespace BaseCode6
                         if (column2Field.Length > 0 && Operators.CompareString(column2Field, fN[i], false) == 0)
                         {
                             mPanel1 = maxTop;
+                            runningColumn2 = true;
                             curTop = curTop2;
                             labelLeft = maxWidth + _minCtrlWidth + 24;
                             maxWidth = longestColLabel;
@@ -286,7 +288,7 @@ namespace BaseCode6
                                 {
                                     labelTag = firstLabelString.Substring(firstLabelString.LastIndexOf("-@"));
                                 }
-                                fSparsed = SplitLabelIntoRows(firstLabelString, fullCtrlWidth, labelTag);
+                                fSparsed = SplitLabelIntoRows(firstLabelString, _minCtrlWidth, labelTag);
                             }
 
                             // see if any of the section labels is wider than the column;
@@ -323,7 +325,8 @@ namespace BaseCode6
                             {
                                 ctrlWidth = Conversions.ToDouble(fW[i]) > 0.95d ? fullCtrlWidth : (int)Math.Round(colWidth * Conversions.ToDouble(fW[i]));
                             }
-                            if (fL[i].Length > 0)
+                            // the attachment field's label; the other fields' labels are added below
+                            if (fL[i].Length > 0 & Operators.CompareString(showCtrl, "txt", false) == 0 & Operators.CompareString(fF[i], "attach", false) == 0)
                             {
                                 bool colorLabel = Operators.CompareString(fC[i], "txt-alert-ro", false) == 0;
                                 AddLabelNew(fN[i], fL[i], curTop, labelLeft, colorLabel);
@@ -397,7 +400,7 @@ namespace BaseCode6
                         {
                             for (int k = 1; k <= 19; k++)
                             {
-                                if (k >= i)
+                                if (k > i)
                                 {
                                     break;
                                 }
@@ -803,6 +806,8 @@ namespace BaseCode6
             }
             finally
             {
+                nFont.Dispose();
+                bFont.Dispose();
                 fN = null;
                 fL = null;
                 fT = null;

@@ -919,13 +919,13 @@ namespace BaseCode6
                         lbl.Font = new Font(this.Font.Name, this.Font.Size, FontStyle.Bold);
                     }
                     // The non-short-circuit "&" also checks the list when bold is off. When the
-                    // list holds the field and bold is on, the font is bold; otherwise it is set
-                    // to regular.
+                    // list holds the field and bold is on, the font is bold; otherwise, unless
+                    // it is an alert label, it is set to regular.
                     if (_requiredFieldsBold & _requiredFields.Contains(fldName))
                     {
                         lbl.Font = new Font(this.Font.Name, this.Font.Size, FontStyle.Bold);
                     }
-                    else
+                    else if (!isAlertLabel)
                     {
                         lbl.Font = new Font(this.Font.Name, this.Font.Size, FontStyle.Regular);
                     }
