@@ -201,6 +201,7 @@ namespace BaseCode6
                     curTop2 = _defaultTop;
                 }
 
+                runningColumn2 = false;
                 int loopTo2 = fN.GetUpperBound(0);
                 for (int i = 0, loopTo3 = loopTo2; i <= loopTo3; i++)
                 {
@@ -222,6 +223,7 @@ namespace BaseCode6
                         if (column2Field.Length > 0 && Operators.CompareString(column2Field, fN[i], false) == 0)
                         {
                             mPanel1 = maxTop;
+                            runningColumn2 = true;
                             curTop = curTop2;
                             labelLeft = maxWidth + _minCtrlWidth + 24;
                             maxWidth = longestColLabel;
@@ -253,7 +255,7 @@ namespace BaseCode6
                                 }
                                 else
                                 {
-                                    columnWidth = Conversions.ToDouble(fW[i + 1]) > Conversions.ToDouble(fW[i]) ? (int)Math.Round(colWidth * Conversions.ToDouble(fW[i + 1])) : (int)Math.Round(colWidth * Conversions.ToDouble(fW[i]));
+                                    columnWidth = i < fW.GetUpperBound(0) && Versioned.IsNumeric(fW[i + 1]) && Conversions.ToDouble(fW[i + 1]) > Conversions.ToDouble(fW[i]) ? (int)Math.Round(colWidth * Conversions.ToDouble(fW[i + 1])) : (int)Math.Round(colWidth * Conversions.ToDouble(fW[i]));
                                     int j = 0;
                                     if (runningColumn2)
                                         j = column2FldIndex;
@@ -286,7 +288,7 @@ namespace BaseCode6
                                 {
                                     labelTag = firstLabelString.Substring(firstLabelString.LastIndexOf("-@"));
                                 }
-                                fSparsed = SplitLabelIntoRows(firstLabelString, fullCtrlWidth, labelTag);
+                                fSparsed = SplitLabelIntoRows(firstLabelString, _minCtrlWidth, labelTag);
                             }
 
                             // see if any of the section labels is wider than the column;
@@ -323,7 +325,8 @@ namespace BaseCode6
                             {
                                 ctrlWidth = Conversions.ToDouble(fW[i]) > 0.95d ? fullCtrlWidth : (int)Math.Round(colWidth * Conversions.ToDouble(fW[i]));
                             }
-                            if (fL[i].Length > 0)
+                            // the attachment field's label; the other fields' labels are added below
+                            if (fL[i].Length > 0 & Operators.CompareString(showCtrl, "txt", false) == 0 & Operators.CompareString(fF[i], "attach", false) == 0)
                             {
                                 bool colorLabel = Operators.CompareString(fC[i], "txt-alert-ro", false) == 0;
                                 AddLabelNew(fN[i], fL[i], curTop, labelLeft, colorLabel);
@@ -397,7 +400,7 @@ namespace BaseCode6
                         {
                             for (int k = 1; k <= 19; k++)
                             {
-                                if (k >= i)
+                                if (k > i)
                                 {
                                     break;
                                 }
@@ -524,8 +527,8 @@ namespace BaseCode6
                                         writeFldTop = _defaultHt + 4;
 
                                         // add a little spacing unless the previous field is also a chktxt
-                                        if (Operators.CompareString(fC[i - 1], "chktxt", false) != 0 &
-                                            Operators.CompareString(fC[i - 1], "chktxt-ro", false) != 0 &
+                                        if (Operators.CompareString(i > 0 ? fC[i - 1] : "", "chktxt", false) != 0 &
+                                            Operators.CompareString(i > 0 ? fC[i - 1] : "", "chktxt-ro", false) != 0 &
                                              (Operators.CompareString(splitTag, "", false) == 0 | Operators.CompareString(splitTag, "1", false) == 0) &
                                              Operators.CompareString(fS[i], "", false) == 0)
                                         {
@@ -803,6 +806,8 @@ namespace BaseCode6
             }
             finally
             {
+                nFont.Dispose();
+                bFont.Dispose();
                 fN = null;
                 fL = null;
                 fT = null;
