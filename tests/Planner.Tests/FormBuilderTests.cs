@@ -54,26 +54,27 @@ namespace Planner.Tests
     }
 
     /// <summary>
-    /// A design that starts with a check box and ends with a narrow field under a heading.
+    /// A design that starts with a check box, holds a narrow tall list and ends with a narrow field
+    /// under a heading.
     /// </summary>
     internal class FormEdgesTable : objTbl
     {
         internal override void InitializeDesign()
         {
             _tableName = "Form_Edges";
-            _fldNames = "Done|KeyID|IsActive|IsDeleted|IsEdited|Editor|EditDate|Budget";
-            _fldLabels = "Done|System Key|Active|Deleted|Edited|Editor|Edited On|Budget";
-            _fldTypes = "VARCHAR|VARCHAR|VARCHAR|VARCHAR|VARCHAR|VARCHAR|NUMERIC|NUMERIC";
-            _fldLengths = "4|100|4|4|4|50|0|0";
-            _fldFormats = "|sys|sys|sys|sys|sys|sys|n2";
-            _fldRequired = new string('|', 7);
-            _fldVisible = "x|||||||x";
+            _fldNames = "Done|KeyID|IsActive|IsDeleted|IsEdited|Editor|EditDate|Guests|Budget";
+            _fldLabels = "Done|System Key|Active|Deleted|Edited|Editor|Edited On|Guests|Budget";
+            _fldTypes = "VARCHAR|VARCHAR|VARCHAR|VARCHAR|VARCHAR|VARCHAR|NUMERIC|TEXT|NUMERIC";
+            _fldLengths = "4|100|4|4|4|50|0|0|0";
+            _fldFormats = "|sys|sys|sys|sys|sys|sys||n2";
+            _fldRequired = new string('|', 8);
+            _fldVisible = "x|||||||x|x";
             _fldCalcs = _fldRequired;
-            _fldControls = "chktxt|txt|txt|txt|txt|txt|txt|txt";
+            _fldControls = "chktxt|txt|txt|txt|txt|txt|txt|lst-lg|txt";
             _fldButtons = _fldRequired;
-            _fldWidths = "1|1|1|1|1|1|1|0.5";
+            _fldWidths = "1|1|1|1|1|1|1|0.5|0.5";
             _fldGroups = _fldRequired;
-            _fldSections = "|||||||Money";
+            _fldSections = "||||||||Money";
             _navigatorFld = "KeyID";
             _defaultColumnWidth = 320;
             _newTbl = mData.CreateEmptyTable(ref _fldNames, ref _fldTypes, _tableName);
@@ -133,12 +134,15 @@ namespace Planner.Tests
         }
 
         [Fact]
-        public void AFormThatStartsWithACheckBoxAndEndsUnderAHeadingIsBuiltWhole()
+        public void ACheckBoxFirstANarrowTallListAndAHeadingLastAreBuiltAsDesigned()
         {
             OnForm(new FormEdgesTable(), (cFlds, obj) =>
             {
                 Assert.IsType<CheckBox>(cFlds.FindMyControl("Done"));
-                Assert.Equal("Money", Find<Label>(cFlds, "lblHelp_7").Text);
+                Assert.Equal("Money", Find<Label>(cFlds, "lblHelp_8").Text);
+                var guests = Assert.IsType<ListBox>(cFlds.FindMyControl("Guests"));
+                Assert.Equal(SelectionMode.MultiSimple, guests.SelectionMode);
+                Assert.NotEqual(System.Drawing.Color.MediumBlue, guests.ForeColor);
                 Assert.IsType<TextBox>(cFlds.FindMyControl("Budget"));
             });
         }
