@@ -91,6 +91,29 @@ namespace Planner.Tests
         }
 
         /// <summary>
+        /// Prints the worksheet's grid as the user does: sets up the print, then prints from the
+        /// preview. Returns what pageCount reads while the preview shows.
+        /// </summary>
+        private static int PrintGridFromPreview(dlgWorksheet ws, Action<dlgPrintSched> setUp, Func<int> pageCount)
+        {
+            int previewPages = 0;
+            Ui.WhenOpen<dlgPrintSched>(dlg =>
+            {
+                setUp(dlg);
+                dlg.btnOK.PerformClick();
+            });
+            Ui.WhenOpen<dlgPrintPreview>(pv =>
+            {
+                Ui.Pump(500);
+                previewPages = pageCount();
+                pv.btnPrint.PerformClick();
+                pv.btnClose.PerformClick();
+            });
+            PrintFromSheet(ws, "Grid");
+            return previewPages;
+        }
+
+        /// <summary>
         /// Drags a scroll bar's box to the value given, as the user does.
         /// </summary>
         private static void DragScrollBox(ScrollBar bar, int value)
@@ -116,23 +139,14 @@ namespace Planner.Tests
             Assert.DoesNotContain("{X=6,", shownBefore);
             Assert.DoesNotContain(",Y=0}", shownBefore);
             drawn.Clear();
-            int previewPages = 0, pages = 0;
-            Ui.WhenOpen<dlgPrintSched>(dlg =>
+            int pages = 0;
+            DateTime started = DateTime.Now;
+
+            int previewPages = PrintGridFromPreview(ws, dlg =>
             {
                 gPrintSched.dbViewGrid.PrintPage += (s, e) => pages++;
                 dlg.rdoLandscape.Checked = true;
-                dlg.btnOK.PerformClick();
-            });
-            Ui.WhenOpen<dlgPrintPreview>(pv =>
-            {
-                Ui.Pump(500);
-                previewPages = pages;
-                pv.btnPrint.PerformClick();
-                pv.btnClose.PerformClick();
-            });
-            DateTime started = DateTime.Now;
-
-            PrintFromSheet(ws, "Grid");
+            }, () => pages);
 
             // Every row and column went into the picture, and the worksheet is as the user left it.
             Assert.Equal(60 * 3, drawn.Count);
@@ -157,23 +171,11 @@ namespace Planner.Tests
         public void GridPreviewCutShortLeavesTheNextPrintWholeWithItsTitle()
         {
             dlgWorksheet ws = RatesWorksheet(Enumerable.Range(1, 60).Select(i => "Region " + i).ToArray());
-            int previewPages = 0, pages = 0;
-            Ui.WhenOpen<dlgPrintSched>(dlg =>
-            {
-                // The preview stops after its first page, as when the user cancels it.
-                gPrintSched.dbViewGrid.PrintPage += (s, e) => e.Cancel = ++pages == 1;
-                dlg.btnOK.PerformClick();
-            });
-            Ui.WhenOpen<dlgPrintPreview>(pv =>
-            {
-                Ui.Pump(500);
-                previewPages = pages;
-                pv.btnPrint.PerformClick();
-                pv.btnClose.PerformClick();
-            });
+            int pages = 0;
             DateTime started = DateTime.Now;
 
-            PrintFromSheet(ws, "Grid");
+            // The preview stops after its first page, as when the user cancels it.
+            int previewPages = PrintGridFromPreview(ws, dlg => gPrintSched.dbViewGrid.PrintPage += (s, e) => e.Cancel = ++pages == 1, () => pages);
             ws.Close();
 
             Assert.Equal(1, previewPages);
